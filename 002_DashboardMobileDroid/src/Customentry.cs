@@ -1,0 +1,42 @@
+using System.Globalization;
+
+using Android.Content;
+using Android.Text.Method;
+using Android.Text;
+using Android.Widget;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+using Dashboard_Mobile;
+
+
+[assembly: ExportRenderer(typeof(Dashboard_Mobile.CustomEntry), typeof(Dashboard_Mobile.Droid.Customentry))]
+namespace Dashboard_Mobile.Droid
+{
+    class Customentry : EntryRenderer
+    {
+        public Customentry(Context context) : base(context) { }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<Entry> e)
+        {
+            base.OnElementChanged(e);
+
+            // Control is null until the native view has been created.
+            if (Control != null)
+            {
+                CultureInfo currentculture = CultureInfo.CurrentCulture; //getting current culture of device
+                string DecimalSeprator = currentculture.NumberFormat.NumberDecimalSeparator; //getting devices number seprator for decimal numbers
+                // Only digits and the device culture's decimal separator can be typed. The minus
+                // sign and grouping characters are rejected.
+                string allowedchars = "0123456789" + DecimalSeprator; //adding sepratosr to allowed characters
+
+                Control.KeyListener = DigitsKeyListener.GetInstance(allowedchars);
+                // Asks for the numeric keyboard with a decimal key. The KeyListener above is what
+                // actually limits the characters.
+                Control.InputType = InputTypes.ClassNumber | InputTypes.NumberFlagDecimal;
+            }
+        }
+
+    }
+}
