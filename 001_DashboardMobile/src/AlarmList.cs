@@ -57,7 +57,7 @@ namespace Dashboard_Mobile
             }
         }
 
-        public SOLRODORAlarm(string Alarm, ushort AlarmSOLRODOR, int banknum)
+        public SOLRODORAlarm(string Alarm, ushort AlarmSOLRODOR, int banknum = 0)
         {
             AlarmString = Alarm;
             SOLRODORValue = AlarmSOLRODOR;

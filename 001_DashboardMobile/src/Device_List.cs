@@ -25,6 +25,16 @@ namespace Dashboard_Mobile
     //Class that creates the List Item when a device is scanned of type DeviceID
     public class DeviceList : ListUpdate
     {
+        /// <summary>
+        /// Soltatec2 charger models by device ID, as Soltatec2PowerSupplyCurrentScreen switches on them.
+        /// </summary>
+        public enum Chargers : ushort
+        {
+            Model_NCx12200 = 0x0218,
+            Model_NCx12400 = 0x0220,
+            Model_NCx12200EU = 0x0219,
+            Model_NCx12400EU = 0x0221
+        }
         
         //Name of device when connected
         private string bluetoothName;

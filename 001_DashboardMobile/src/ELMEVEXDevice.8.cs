@@ -7,95 +7,8 @@ namespace Dashboard_Mobile
      /// charger program settings. Only the properties with explicit setters raise PropertyChanged;
      /// the plain auto-properties do not, so bound views will not refresh when those change.
      /// </summary>
-     public class ELMEVEXDevice: ELMEVEXDeviceUpdate
+     public partial class ELMEVEXDevice: ELMEVEXDeviceUpdate
     { 
-        /// <summary>
-        /// Selects how voltage and battery type codes are decoded below, so set it before assigning
-        /// any raw code that depends on it.
-        /// </summary>
-        public ushort SOLRODOR_DeviceID { get; set; }
-      
-        public ushort SOLRODOR_BB1Voltage { get; set; }
-        public uint SOLRODOR_BB1Current { get; set; }
-        public byte SOLRODOR_BB1Temp { get; set; }
-        public uint SOLRODOR_BB1Power { get; set; }
-        public uint SOLRODOR_BB1AmpHour { get; set; }
-        public ushort SOLRODOR_BB1StateOfHealth { get; set; }
-        public ushort SOLRODOR_BB1StateOfCharge { get; set; }
-        public ushort SOLRODOR_BB1TimeRemaining { get; set; }
-        public ushort SOLRODOR_BB1Capacity { get; set; }
-
-        public ushort SOLRODOR_BB2Voltage { get; set; }
-        public uint SOLRODOR_BB2Current { get; set; }
-        public byte SOLRODOR_BB2Temp { get; set; }
-        public uint SOLRODOR_BB2Power { get; set; }
-        public uint SOLRODOR_BB2AmpHour { get; set; }
-        public ushort SOLRODOR_BB2StateOfHealth { get; set; }
-        public ushort SOLRODOR_BB2StateOfCharge { get; set; }
-        public ushort SOLRODOR_BB2TimeRemaining { get; set; }
-        public ushort SOLRODOR_BB2Capacity { get; set; }
-
-        public ushort SOLRODOR_BB3Voltage { get; set; }
-        public uint SOLRODOR_BB3Current { get; set; }
-        public byte SOLRODOR_BB3Temp { get; set; }
-        public uint SOLRODOR_BB3Power { get; set; }
-        public uint SOLRODOR_BB3AmpHour { get; set; }
-        public ushort SOLRODOR_BB3StateOfHealth { get; set; }
-        public ushort SOLRODOR_BB3StateOfCharge { get; set; }
-        public ushort SOLRODOR_BB3TimeRemaining { get; set; }
-        public ushort SOLRODOR_BB3Capacity { get; set; }
-
-        /// <summary>
-        /// Alarm and charge-stage flags are kept as raw bytes; ClearBanks resets every one of them
-        /// to 0.
-        /// </summary>
-        public byte SOLRODOR_BB1HighTemperature { get; set; }
-        public byte SOLRODOR_BB1LowTemperature { get; set; }
-        public byte SOLRODOR_BB1HighDischargeCurrent { get; set; }
-        public byte SOLRODOR_BB1HighChargeCurrent { get; set; }
-        public byte SOLRODOR_BB1HighVoltage { get; set; }
-        public byte SOLRODOR_BB1LowVoltage { get; set; }
-        public byte SOLRODOR_BB1LowTimeRemaining { get; set; }
-        public byte SOLRODOR_BB1LowStateOfHealth { get; set; }
-        public byte SOLRODOR_BB1FullyDischarged { get; set; }
-        public byte SOLRODOR_BB1LowStateOfCharge { get; set; }
-        public byte SOLRODOR_BB1Enabled { get; set; }
-        public byte SOLRODOR_BB1ChargeStageFlag0_49 { get; set; }
-        public byte SOLRODOR_BB1ChargeStageFlag50_79 { get; set; }
-        public byte SOLRODOR_BB1ChargeStageFlag80_99 { get; set; }
-        public byte SOLRODOR_BB1ChargeStageFlag100 { get; set; }
-
-        public byte SOLRODOR_BB2HighTemperature { get; set; }
-        public byte SOLRODOR_BB2LowTemperature { get; set; }
-        public byte SOLRODOR_BB2HighDischargeCurrent { get; set; }
-        public byte SOLRODOR_BB2HighChargeCurrent { get; set; }
-        public byte SOLRODOR_BB2HighVoltage { get; set; }
-        public byte SOLRODOR_BB2LowVoltage { get; set; }
-        public byte SOLRODOR_BB2LowTimeRemaining { get; set; }
-        public byte SOLRODOR_BB2LowStateOfHealth { get; set; }
-        public byte SOLRODOR_BB2FullyDischarged { get; set; }
-        public byte SOLRODOR_BB2LowStateOfCharge { get; set; }
-        public byte SOLRODOR_BB2Enabled { get; set; }
-        public byte SOLRODOR_BB2ChargeStageFlag0_49 { get; set; }
-        public byte SOLRODOR_BB2ChargeStageFlag50_79 { get; set; }
-        public byte SOLRODOR_BB2ChargeStageFlag80_99 { get; set; }
-        public byte SOLRODOR_BB2ChargeStageFlag100 { get; set; }
-
-        public byte SOLRODOR_BB3HighTemperature { get; set; }
-        public byte SOLRODOR_BB3LowTemperature { get; set; }
-        public byte SOLRODOR_BB3HighDischargeCurrent { get; set; }
-        public byte SOLRODOR_BB3HighChargeCurrent { get; set; }
-        public byte SOLRODOR_BB3HighVoltage { get; set; }
-        public byte SOLRODOR_BB3LowVoltage { get; set; }
-        public byte SOLRODOR_BB3LowTimeRemaining { get; set; }
-        public byte SOLRODOR_BB3LowStateOfHealth { get; set; }
-        public byte SOLRODOR_BB3FullyDischarged { get; set; }
-        public byte SOLRODOR_BB3LowStateOfCharge { get; set; }
-        public byte SOLRODOR_BB3Enabled { get; set; }
-        public byte SOLRODOR_BB3ChargeStageFlag0_49 { get; set; }
-        public byte SOLRODOR_BB3ChargeStageFlag50_79 { get; set; }
-        public byte SOLRODOR_BB3ChargeStageFlag80_99 { get; set; }
-        public byte SOLRODOR_BB3ChargeStageFlag100 { get; set; }
 
         /// <summary>
         /// These start at 0xFF but nothing in this class reads or writes them; the public name
@@ -106,21 +19,9 @@ namespace Dashboard_Mobile
         private byte SOLRODOR_BB3Name_Internal { get; set; } = 0xFF;
 
         /// <summary>
-        /// ClearBanks sets these to 0xFF, which GetBatteryNameString maps to an empty string
-        /// because it lies outside 0 to 24.
-        /// </summary>
-        public byte SOLRODOR_BB1Name { get; set; }
-        public byte SOLRODOR_BB2Name { get; set; }
-        public byte SOLRODOR_BB3Name { get; set; }
-
-        /// <summary>
         /// The raw code and its display string are kept in step only through the public setter
         /// below; writing the string property directly skips the raw value.
         /// </summary>
-        private ushort DataDump_Program4FloatVoltage_Internal { get; set; } 
-        private ushort DataDump_Program4ExitCurrent_Internal { get; set; }
-        public string DataDump_String_Program4FloatVoltage { get; set; }
-        public string DataDump_String_Program4ExitCurrent { get; set; }
         public ushort DataDump_Program4FloatVoltage
         {
             get

@@ -948,7 +948,7 @@ namespace Dashboard_Mobile
                             this.UsedDevice.SOLRODOR_BB1Capacity = (ushort)(ReceivedMessage.Data[5] << 8 | ReceivedMessage.Data[4]);
                             // Byte 7 is the bank name code. 255 holds back bank alarm
                             // notifications in state 4.
-                            this.UsedDevice.SOLRODOR_BB1Name = (ushort)ReceivedMessage.Data[7];
+                            this.UsedDevice.SOLRODOR_BB1Name = ReceivedMessage.Data[7];
                             this.UsedDevice.SOLRODOR_BB1Enabled = (byte)(ReceivedMessage.Data[0] & 0x03);
                             break;
                         case 0x1F022: //Battery Bank 2 Status Message
@@ -1084,7 +1084,7 @@ namespace Dashboard_Mobile
                         case 0x1F02A: //Battery bank 2 service message
                             this.UsedDevice.SOLRODOR_BB2Type = (ushort)(ReceivedMessage.Data[3] << 8 | ReceivedMessage.Data[2]);
                             this.UsedDevice.SOLRODOR_BB2Capacity = (ushort)(ReceivedMessage.Data[5] << 8 | ReceivedMessage.Data[4]);
-                            this.UsedDevice.SOLRODOR_BB2Name = (ushort)ReceivedMessage.Data[7];
+                            this.UsedDevice.SOLRODOR_BB2Name = ReceivedMessage.Data[7];
                             this.UsedDevice.SOLRODOR_BB2Enabled = (byte)(ReceivedMessage.Data[0] & 0x03);
                             // More than one bank counts as enabled while bank 2 or bank 3 has an
                             // enable value of 1.
@@ -1235,7 +1235,7 @@ namespace Dashboard_Mobile
                         case 0x1F034: //Battery bank 3 service message
                             this.UsedDevice.SOLRODOR_BB3Type = (ushort)(ReceivedMessage.Data[3] << 8 | ReceivedMessage.Data[2]);
                             this.UsedDevice.SOLRODOR_BB3Capacity = (ushort)(ReceivedMessage.Data[5] << 8 | ReceivedMessage.Data[4]);
-                            this.UsedDevice.SOLRODOR_BB3Name = (ushort)ReceivedMessage.Data[7];
+                            this.UsedDevice.SOLRODOR_BB3Name = ReceivedMessage.Data[7];
                             this.UsedDevice.SOLRODOR_BB3Enabled = (byte)(ReceivedMessage.Data[0] & 0x03);
                             if (this.UsedDevice.SOLRODOR_BB3Enabled == 1)
                             {
@@ -1260,7 +1260,7 @@ namespace Dashboard_Mobile
                             this.UsedDevice.Float_DCI1Current = (float)(this.UsedDevice.SOLRODOR_DCI1Current * 0.01 - 80000);
                             break;
                         case 0x1F080: // DC input 1 service message
-                            this.UsedDevice.SOLRODOR_DCI1Name = (ushort)ReceivedMessage.Data[7];
+                            this.UsedDevice.SOLRODOR_DCI1Name = ReceivedMessage.Data[7];
                             this.UsedDevice.SOLRODOR_DCI1Enabled = (byte)(ReceivedMessage.Data[1] & 0x03);
                             break;
                         case 0x1FFE2: //suite read data message2

@@ -1,4 +1,3 @@
-using Dashboard_Mobile.RenveTecQuickLink;
 using System;
 using System.Linq;
 using System.Timers;

@@ -3,7 +3,6 @@ using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using DashboardCommon;
 
 namespace Dashboard_Mobile.ExpertModular
 {

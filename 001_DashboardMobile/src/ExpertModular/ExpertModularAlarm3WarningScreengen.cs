@@ -38,7 +38,7 @@ namespace Dashboard_Mobile.ExpertModular {
         }
         private void listView_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            var valueAndVisibleData = e.Item as Dashboard_Mobile.ExpertModular.ValueAndVisible;
+            var valueAndVisibleData = e.Item as Dashboard_Mobile.ValueAndVisible;
             // Tapping the already selected option does nothing, so SetupChanged is not raised for
             // an unchanged value.
             if(HomeScreenDecoder.UsedDevice.DataDump_Alarm3Warning != valueAndVisibleData.FunctionValue)

@@ -2,7 +2,6 @@ namespace Dashboard_Mobile.ExpertModular
 {
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
-    using Device;
     using System;
     using System.Linq;
     using SkiaSharp;

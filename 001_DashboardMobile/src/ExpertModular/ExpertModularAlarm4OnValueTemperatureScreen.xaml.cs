@@ -1,4 +1,3 @@
-using Dashboard_Mobile.TypeClasses;
 using System;
 using System.Linq;
 using Xamarin.Forms;

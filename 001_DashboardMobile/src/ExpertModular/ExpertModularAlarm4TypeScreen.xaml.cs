@@ -113,7 +113,7 @@ namespace Dashboard_Mobile.ExpertModular
                 }
                 // The type is stored before the thresholds are loaded; both must be set before the
                 // setup is sent.
-                HomeScreenDecoder.UsedDevice.DataDump_Alarm4Type = (Int32)val.FunctionValue;
+                HomeScreenDecoder.UsedDevice.DataDump_Alarm4Type = val.FunctionValue;
                 // Each case copies the stored alarm 4 on/off pair for that type into the values
                 // sent with the setup. "Off" has no case, so its thresholds keep whatever values
                 // they held before.

@@ -3,10 +3,7 @@ using System.Linq;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Dashboard_Mobile.Model;
 using Dashboard_Mobile.ExpertModular;
-using Dashboard_Mobile.TinyButton;
-using Dashboard_Mobile.MenuItem;
 
 using System.Runtime.CompilerServices;
 

@@ -43,7 +43,7 @@ namespace Dashboard_Mobile.ExpertModular
                 listView.ItemsSource = dataRange.Items;
                 // If DataDump_AutoSyncMode matches neither 0 nor 1, selectedrate stays 0, so the
                 // list scrolls to "Standard" with no item ticked.
-                listView.ScrollTo(dataRange.Items.ElementAt(selectedrate), viewPosition: ScrollToPosition.Center, animated: false);
+                listView.ScrollTo(dataRange.Items.ElementAt(selectedrate), position: ScrollToPosition.Center, animated: false);
             }
         }
         private void ReturnToPage(object sender, EventArgs e)

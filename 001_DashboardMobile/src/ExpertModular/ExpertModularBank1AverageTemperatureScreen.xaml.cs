@@ -2,9 +2,6 @@ using System;
 using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static Dashboard_Mobile.ClassFiles.LibraryEnums;
-using static Dashboard_Mobile.ClassFiles.ListClasses;
-using static Dashboard_Mobile.ClassFiles.MenuItemStructs;
 
 namespace Dashboard_Mobile.ExpertModular
 {

@@ -4,8 +4,6 @@ using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using Dashboard_Mobile.ExpertModular.QuickLinks;
-using Dashboard_Mobile.CommandButtons.Command.ChannelShape.SetupItems;
 
 namespace Dashboard_Mobile.ExpertModular
 {
@@ -40,7 +38,7 @@ namespace Dashboard_Mobile.ExpertModular
                 {
                     IsVisible = false;
                 }
-                dataRange.Items.Add(new SetupItemVisisble.ValueAndVisible(ValueString[counter], IsVisible, counter));
+                dataRange.Items.Add(new ValueAndVisible(ValueString[counter], IsVisible, counter));
             }
 
             listView.ItemsSource = dataRange.Items;
@@ -56,12 +54,12 @@ namespace Dashboard_Mobile.ExpertModular
         #region - Function
         private void listView_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            SetupItemVisisble.ValueAndVisible item = e.Item as SetupItemVisisble.ValueAndVisible;
+            ValueAndVisible item = e.Item as ValueAndVisible;
 
             // Tapping the row that is already active changes nothing and does not flag the setup.
             if (HomeScreenDecoder.UsedDevice.DataDump_ShowCurrent != item.FunctionValue)
             {
-                foreach (SetupItemVisisble.ValueAndVisible ItemValue in dataRange.Items)
+                foreach (ValueAndVisible ItemValue in dataRange.Items)
                 {
                     // Rows are matched by their text, so the two labels must stay distinct.
                     if (item.StringValue == ItemValue.StringValue)

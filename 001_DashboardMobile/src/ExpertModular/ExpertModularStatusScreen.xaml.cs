@@ -40,7 +40,7 @@ namespace Dashboard_Mobile.ExpertModular
                 {
                     // On timeout the device is marked as having no connection before the alert,
                     // and the page then pops itself.
-                    HomeScreenDecoder.UsedDevice.CurrentState = QuickLinkStates.NoCommAvailable;
+                    HomeScreenDecoder.UsedDevice.CurrentState = 4;
                     await DisplayAlert("Error retrieving Status data", null, "OK");
                     await Navigation.PopAsync();
                     return;
@@ -54,7 +54,7 @@ namespace Dashboard_Mobile.ExpertModular
         private void ReturnToPage(System.Object sender, System.EventArgs e)
         {
             // Leaving by hand also marks the device as having no connection.
-            HomeScreenDecoder.UsedDevice.CurrentState = QuickLinkStates.NoCommAvailable;
+            HomeScreenDecoder.UsedDevice.CurrentState = 4;
             Navigation.PopAsync();
         }
     }

@@ -1,4 +1,3 @@
-using Dashboard_Mobile.Interface;
 using System;
 using System.Linq;
 using Xamarin.Forms;

@@ -1,4 +1,3 @@
-using Dashboard_Mobile.Soltatec2.OC2Utility;
 using System;
 using System.Linq;
 using Xamarin.Forms;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using DataSetConfigurationClasses;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -33,13 +33,13 @@ namespace Dashboard_Mobile.Soltatec2
                 }
                 switch(UsedDecoder.UsedDevice.SOLRODOR_DeviceID)
                 {
-                    case 0x218U:
-                    case 0x220U:
+                    case 0x218:
+                    case 0x220:
                         // Index i maps to 10.5V through 14.5V in 1V steps, e.g. i=2 gives 12.5V.
                         dataRange.Items.Add(new ValueAndVisible((float)(10.5 + i * 1), Visible, (ushort)i));
                         break;
-                    case 0x219U:
-                    case 0x221U:
+                    case 0x219:
+                    case 0x221:
                         // Index i maps to 21V through 29V in 2V steps, e.g. i=2 gives 25V.
                         dataRange.Items.Add(new ValueAndVisible((float)(21 + i * 2), Visible, (ushort)i));
                         break;

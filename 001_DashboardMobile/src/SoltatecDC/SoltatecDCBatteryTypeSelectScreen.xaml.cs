@@ -1,4 +1,3 @@
-using Dashboard_Mobile.BLE_and_Connections;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -53,7 +53,7 @@ namespace Dashboard_Mobile.SoltatecDC
                 count++;
                 if (count > 100)
                 {
-                    HomeScreenDecoder.UsedDevice.CurrentState = ProgramCurrentState.Home;
+                    HomeScreenDecoder.UsedDevice.CurrentState = 4;
                     await DisplayAlert("Error retrieving Setup data",null,"OK");
                     await Navigation.PopAsync();
                     return;
@@ -72,7 +72,7 @@ namespace Dashboard_Mobile.SoltatecDC
 
         private async void ReturnToPage(object sender, EventArgs e)
         {
-            HomeScreenDecoder.UsedDevice.CurrentState = ProgramCurrentState.Home;
+            HomeScreenDecoder.UsedDevice.CurrentState = 4;
             if (HomeScreenDecoder.UsedDevice.SetupChanged == 1)
             {
                 string answer;
@@ -150,7 +150,7 @@ namespace Dashboard_Mobile.SoltatecDC
             {
                 // The home state is set before the write starts, the same as on the back-button
                 // path.
-                HomeScreenDecoder.UsedDevice.CurrentState = ProgramCurrentState.Home;
+                HomeScreenDecoder.UsedDevice.CurrentState = 4;
                 WriteFunctionDump();
             }
         }

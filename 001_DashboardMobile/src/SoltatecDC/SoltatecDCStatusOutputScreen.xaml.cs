@@ -4,7 +4,6 @@ using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using Dashboard_Mobile.DeviceConfigPlant;
 
 
 namespace Dashboard_Mobile.SoltatecDC
