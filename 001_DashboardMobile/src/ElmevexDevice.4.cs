@@ -521,7 +521,7 @@ namespace Dashboard_Mobile
                                 DataDump_String_Alarm2OffValue = DataDump_String_Alarm2OffValue + " " + minutes.ToString() + " min.";
                             }
                         }
-                        Alarm2TLowOffValue = value;
+                        Alarm2TimeLowOffValue = value;
                         break;
                     case 5:
                         // The off value uses the current scale shared with the on value. For

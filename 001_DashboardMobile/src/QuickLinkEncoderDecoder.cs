@@ -386,7 +386,6 @@ namespace Dashboard_Mobile
                     // failure.
                     case 15:
                         PrepareFunctionWrite();
-                        Retrys = 0;
                         UsedDevice.CurrentState = 16;
                         this.UsedDevice.TimeOutCounter = 4;
                         break;
@@ -2033,7 +2032,10 @@ namespace Dashboard_Mobile
             // The dump is rebuilt even when the device is not idle, but the write starts only from
             // state 4.
             if(this.UsedDevice.CurrentState == 4)
+            {
+                Retrys = 0;
                 this.UsedDevice.CurrentState = 15;
+            }
         }
 
         void PrepareFunctionWrite()

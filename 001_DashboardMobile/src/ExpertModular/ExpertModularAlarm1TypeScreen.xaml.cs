@@ -172,8 +172,8 @@ namespace Dashboard_Mobile.ExpertModular
                         HomeScreenDecoder.UsedDevice.DataDump_Alarm1OffValue = HomeScreenDecoder.UsedDevice.Alarm1VLowBank3OffValue;
                         break;
                     case (ushort)ExOmnibusAlarmTypeEnum_t.EM_ALRM_TYPE_V_HIGH_BANK3:
-                        HomeScreenDecoder.UsedDevice.DataDump_Alarm1OnValue = HomeScreenDecoder.UsedDevice.Alarm1VLowBank3OnValue;
-                        HomeScreenDecoder.UsedDevice.DataDump_Alarm1OffValue = HomeScreenDecoder.UsedDevice.Alarm1VLowBank3OffValue;
+                        HomeScreenDecoder.UsedDevice.DataDump_Alarm1OnValue = HomeScreenDecoder.UsedDevice.Alarm1VHighBank3OnValue;
+                        HomeScreenDecoder.UsedDevice.DataDump_Alarm1OffValue = HomeScreenDecoder.UsedDevice.Alarm1VHighBank3OffValue;
                         break;
                 }
 

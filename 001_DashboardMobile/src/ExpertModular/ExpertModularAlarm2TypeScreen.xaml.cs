@@ -171,8 +171,8 @@ namespace Dashboard_Mobile.ExpertModular
                         HomeScreenDecoder.UsedDevice.DataDump_Alarm2OffValue = HomeScreenDecoder.UsedDevice.Alarm2VLowBank3OffValue;
                         break;
                     case 13:
-                        HomeScreenDecoder.UsedDevice.DataDump_Alarm2OnValue = HomeScreenDecoder.UsedDevice.Alarm2VLowBank3OnValue;
-                        HomeScreenDecoder.UsedDevice.DataDump_Alarm2OffValue = HomeScreenDecoder.UsedDevice.Alarm2VLowBank3OffValue;
+                        HomeScreenDecoder.UsedDevice.DataDump_Alarm2OnValue = HomeScreenDecoder.UsedDevice.Alarm2VHighBank3OnValue;
+                        HomeScreenDecoder.UsedDevice.DataDump_Alarm2OffValue = HomeScreenDecoder.UsedDevice.Alarm2VHighBank3OffValue;
                         break;
                 }
                 // This is set only when the type actually changed, which flags the device setup as

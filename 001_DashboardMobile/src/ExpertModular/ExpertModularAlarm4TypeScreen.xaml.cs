@@ -168,8 +168,8 @@ namespace Dashboard_Mobile.ExpertModular
                         HomeScreenDecoder.UsedDevice.DataDump_Alarm4OffValue = HomeScreenDecoder.UsedDevice.Alarm4VLowBank3OffValue;
                         break;
                     case (UInt16)EnumAlarmType.VHighBank3: // V.High Bank 3
-                        HomeScreenDecoder.UsedDevice.DataDump_Alarm4OnValue = HomeScreenDecoder.UsedDevice.Alarm4VLowBank3OnValue;
-                        HomeScreenDecoder.UsedDevice.DataDump_Alarm4OffValue = HomeScreenDecoder.UsedDevice.Alarm4VLowBank3OffValue;
+                        HomeScreenDecoder.UsedDevice.DataDump_Alarm4OnValue = HomeScreenDecoder.UsedDevice.Alarm4VHighBank3OnValue;
+                        HomeScreenDecoder.UsedDevice.DataDump_Alarm4OffValue = HomeScreenDecoder.UsedDevice.Alarm4VHighBank3OffValue;
                         break;
                 }
                 // Flags the setup as changed so it is sent to the device; this is set only when
