@@ -6,9 +6,24 @@ using Xamarin.Forms.Xaml;
 
 namespace Dashboard_Mobile.ExpertModular
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ExpertModularAlarm1Screen : ContentPage
     {
+        private Button LockIndicator;
+        private ScrollView Alarm1PageContent;
+        private Frame Alarm1TypeFrame;
+        private Frame Alarm1OnValueFrame;
+        private Label Alarm1OnValueLabel;
+        private Frame Alarm1OffValueFrame;
+        private Label Alarm1OffValueLabel;
+        private Frame Alarm1OnDelayFrame;
+        private Label Alarm1OnDelayLabel;
+        private Frame Alarm1OffDelayFrame;
+        private Label Alarm1OffDelayLabel;
+        private Frame Alarm1WarningFrame;
+        private Label Alarm1WarningLabel;
+        private Frame Alarm1ContactFrame;
+        private Label Alarm1ContactLabel;
+
         public ExpertModularAlarm1Screen()
         {
             InitializeComponent();

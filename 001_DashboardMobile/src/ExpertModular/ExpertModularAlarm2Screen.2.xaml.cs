@@ -5,9 +5,24 @@ using Xamarin.Forms.Xaml;
 
 namespace Dashboard_Mobile.ExpertModular
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ExpertModularAlarm2Screen : ContentPage
     {
+        private Button LockIndicator;
+        private ScrollView Alarm2PageContent;
+        private Frame Alarm2TypeFrame;
+        private Frame Alarm2OnValueFrame;
+        private Label Alarm2OnValueLabel;
+        private Frame Alarm2OffValueFrame;
+        private Label Alarm2OffValueLabel;
+        private Frame Alarm2OnDelayFrame;
+        private Label Alarm2OnDelayLabel;
+        private Frame Alarm2OffDelayFrame;
+        private Label Alarm2OffDelayLabel;
+        private Frame Alarm2WarningFrame;
+        private Label Alarm2WarningLabel;
+        private Frame Alarm2ContactFrame;
+        private Label Alarm2ContactLabel;
+
         /// <summary>
         /// Builds the page in code: a 50-unit header row with title, back and lock buttons, then a
         /// scrolling list of setting rows. Only the Type row and its comment start visible; the

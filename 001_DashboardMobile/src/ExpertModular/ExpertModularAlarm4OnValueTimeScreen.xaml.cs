@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Dashboard_Mobile.ExpertModular
 {
-    [XamlFilePath("ExpertModular/Alarm4/ExpertModularAlarm4OnValueTimeScreen.xaml")]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ExpertModularAlarm4OnValueTimeScreen : ContentPage
     {

@@ -1,10 +1,8 @@
 using System;
-using Dashboard_Mobile.UserControls;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Dashboard_Mobile.ExpertModular {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ExpertModularAlarm4Screen : ContentPage {
 		private Button LockIndicator;
 		private ScrollView Alarm4PageContent;

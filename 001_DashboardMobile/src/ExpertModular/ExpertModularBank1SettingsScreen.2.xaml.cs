@@ -5,6 +5,9 @@ namespace Dashboard_Mobile.ExpertModular
 {
     public partial class ExpertModularBank1SettingsScreen : ContentPage
     {
+        private Button LockIndicator;
+        private ScrollView Bank1PageContent;
+
         /// <summary>
         /// Builds the page in code; the lock button and scroll view are kept in LockIndicator and
         /// Bank1PageContent.

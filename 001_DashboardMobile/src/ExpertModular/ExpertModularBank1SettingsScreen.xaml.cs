@@ -1,6 +1,3 @@
-using AXPack_FileGenerator.Classes;
-using AXPack_FileGenerator;
-using Dashboard_Mobile.ExpertModular.Bank1.Part2;
 using SkiaSharp;
 using SkiaSharp.Views.Forms;
 using System;

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Dashboard_Mobile.Soltatec2
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Soltatec2Bank3SettingsScreen : ContentPage
     {
         /// <summary>
