@@ -113,7 +113,7 @@ namespace Dashboard_Mobile.ExpertModular
                 }
                 // The type is stored before the thresholds are loaded; both must be set before the
                 // setup is sent.
-                HomeScreenDecoder.UsedDevice.DataDump_Alarm4Type = (Int32)val.FunctionValue;
+                HomeScreenDecoder.UsedDevice.DataDump_Alarm4Type = val.FunctionValue;
                 // Each case copies the stored alarm 4 on/off pair for that type into the values
                 // sent with the setup. "Off" has no case, so its thresholds keep whatever values
                 // they held before.
@@ -168,8 +168,8 @@ namespace Dashboard_Mobile.ExpertModular
                         HomeScreenDecoder.UsedDevice.DataDump_Alarm4OffValue = HomeScreenDecoder.UsedDevice.Alarm4VLowBank3OffValue;
                         break;
                     case (UInt16)EnumAlarmType.VHighBank3: // V.High Bank 3
-                        HomeScreenDecoder.UsedDevice.DataDump_Alarm4OnValue = HomeScreenDecoder.UsedDevice.Alarm4VLowBank3OnValue;
-                        HomeScreenDecoder.UsedDevice.DataDump_Alarm4OffValue = HomeScreenDecoder.UsedDevice.Alarm4VLowBank3OffValue;
+                        HomeScreenDecoder.UsedDevice.DataDump_Alarm4OnValue = HomeScreenDecoder.UsedDevice.Alarm4VHighBank3OnValue;
+                        HomeScreenDecoder.UsedDevice.DataDump_Alarm4OffValue = HomeScreenDecoder.UsedDevice.Alarm4VHighBank3OffValue;
                         break;
                 }
                 // Flags the setup as changed so it is sent to the device; this is set only when
