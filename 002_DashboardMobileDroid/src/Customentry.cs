@@ -11,7 +11,7 @@ using Xamarin.Forms.Platform.Android;
 using Dashboard_Mobile;
 
 
-[assembly: ExportRenderer(typeof(Dashboard_Mobile.CustomEntry), typeof(Dashboard_Mobile.Droid.Customentry))]
+[assembly: ExportRenderer(typeof(Dashboard_Mobile.CustomEntryBox), typeof(Dashboard_Mobile.Droid.Customentry))]
 namespace Dashboard_Mobile.Droid
 {
     class Customentry : EntryRenderer
