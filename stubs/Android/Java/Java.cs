@@ -1,5 +1,5 @@
 // Stand-in for the Java types of Mono.Android that the Android part uses: Java.Lang.Object (base of
-// every Android object), Java.Lang.String and Java.Util.UUID.
+// every Android object) and Java.Lang.String. (Java.Util.UUID is in Bluetooth/Uuid.cs.)
 using System;
 
 namespace Java.Lang
@@ -30,27 +30,5 @@ namespace Java.Lang
         }
 
         public override string ToString() => value;
-    }
-}
-
-namespace Java.Util
-{
-    public sealed class UUID : Java.Lang.Object
-    {
-        readonly Guid value;
-
-        UUID(Guid value)
-        {
-            this.value = value;
-        }
-
-        public static UUID FromString(string name) => new UUID(Guid.Parse(name));
-
-        // Java writes a UUID in lower case.
-        public override string ToString() => value.ToString("D");
-
-        public override bool Equals(object obj) => obj is UUID other && other.value == value;
-
-        public override int GetHashCode() => value.GetHashCode();
     }
 }
