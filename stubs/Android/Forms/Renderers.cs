@@ -180,6 +180,15 @@ namespace Xamarin.Forms.Platform.Android
             row.MeasureInvalidated += (sender, args) => RequestLayout();
         }
 
+        /// <summary>A list's source may change on any thread; the rows change on the UI thread.</summary>
+        protected static void OnMainThread(Action action)
+        {
+            if (Device.IsInvokeRequired)
+                Device.BeginInvokeOnMainThread(action);
+            else
+                action();
+        }
+
         protected void RequestLayout()
         {
             if (layoutPosted)
@@ -239,13 +248,7 @@ namespace Xamarin.Forms.Platform.Android
                 Fill();
         }
 
-        void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
-        {
-            if (Device.IsInvokeRequired)
-                Device.BeginInvokeOnMainThread(Fill);
-            else
-                Fill();
-        }
+        void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => OnMainThread(Fill);
 
         /// <summary>One templated view per item, bound to it, a logical child of the list.</summary>
         void Fill()
@@ -302,7 +305,7 @@ namespace Xamarin.Forms.Platform.Android
             base.OnElementChanged(e);
             if (e.NewElement == null)
                 return;
-            Items.CollectionChanged += (sender, args) => Fill();
+            Items.CollectionChanged += (sender, args) => OnMainThread(Fill);
             Fill();
         }
 
