@@ -124,7 +124,7 @@ namespace Phone
             Console.WriteLine("tap: \"" + text + "\" does not take a tap");
         }
 
-        /// <summary>Types into the entry named or showing TARGET: it is cleared, then each key goes through its renderer; Done ends.</summary>
+        /// <summary>Types into the entry named or showing TARGET: it is cleared, each key goes through its renderer's view, then Done.</summary>
         static void Type(string target, string text)
         {
             var names = Screen.Names(Platform.ShownPage);
@@ -135,10 +135,15 @@ namespace Phone
                 Console.WriteLine("type: no entry \"" + target + "\" on the screen");
                 return;
             }
-            var control = ((EntryRenderer)Platform.GetRenderer(entry)).Control;
-            control.Text = "";
-            foreach (char key in text)
-                control.TypeKey(key);
+            var control = (Platform.GetRenderer(entry) as EntryRenderer)?.Control;
+            if (control == null)
+                entry.Text = text;
+            else
+            {
+                control.Text = "";
+                foreach (char key in text)
+                    control.TypeKey(key);
+            }
             entry.SendCompleted();
         }
 

@@ -56,7 +56,7 @@ namespace Phone
             foreach (PhoneDialog dialog in Platform.Dialogs)
                 lines.Add("Alert: " + string.Join(" | ", new[] { dialog.Title, dialog.Message }.Where(t => !string.IsNullOrEmpty(t)))
                     + " " + string.Join(" ", dialog.Buttons.Select(b => "[" + b + "]")));
-            return string.Join("\n", lines.Where(l => l != null)) + "\n";
+            return string.Join("\n", lines) + "\n";
         }
 
         static string Describe(Element element, string text, Dictionary<Element, string> names)
