@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -8,8 +7,7 @@ using Xunit;
 namespace DashboardMobile.Tests
 {
     /// <summary>
-    /// The app started on the phone (stubs/Phone) as Android starts it, each run in a process and data
-    /// folder of its own, driven by a piped script.
+    /// The Device List as the app opens on the phone.
     /// </summary>
     public class PhoneTests : IDisposable
     {
@@ -19,37 +17,15 @@ namespace DashboardMobile.Tests
   <DeviceList><BluetoothName>QuickLink EM</BluetoothName><DeviceName>House bank</DeviceName><NAME>EF09FCFF0087240A</NAME><DeviceID>2596</DeviceID></DeviceList>
 </ListOfDevices>";
 
-        readonly string data = Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N"));
+        readonly Phone phone = new Phone();
 
-        string History => Path.Combine(data, "history");
+        public void Dispose() => phone.Dispose();
 
-        public void Dispose() => Directory.Delete(data, true);
+        string RunPhone(string history, params string[] script) => phone.Run(history, new string[0], script);
 
-        /// <summary>Runs the built phone with this script and the test's data folder; returns what it printed.</summary>
-        string RunPhone(string history, params string[] script)
-        {
-            Directory.CreateDirectory(data);
-            if (history != null)
-                File.WriteAllText(History, history);
-            var dir = new DirectoryInfo(AppContext.BaseDirectory);
-            string configuration = dir.Parent.Name, root = dir.FullName;
-            while (!File.Exists(Path.Combine(root, "DashboardMobile.sln")))
-                root = Path.GetDirectoryName(root);
-            var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
-            foreach (string arg in new[] { Path.Combine(root, "stubs", "Phone", "bin", configuration, "net10.0", "Phone.dll"), "--data", data })
-                start.ArgumentList.Add(arg);
-            using (var phone = Process.Start(start))
-            {
-                phone.StandardInput.Write(string.Join("\n", script.Append("quit")) + "\n");
-                phone.StandardInput.Close();
-                var output = phone.StandardOutput.ReadToEndAsync();
-                Assert.True(phone.WaitForExit(60000), "the phone did not quit");
-                return output.Result;
-            }
-        }
+        string History => phone.History;
 
-        /// <summary>The screen the last `show` printed.</summary>
-        static string LastShown(string output) => output.Substring(output.LastIndexOf("> show"));
+        static string LastShown(string output) => Phone.LastShown(output);
 
         [Fact]
         public void AppOpensOnDeviceList()
