@@ -1,6 +1,7 @@
 // Stand-in for SkiaSharp.Views.Forms (not served by NuGet for net10.0): the canvas view, its paint
 // event and the colour conversion that the app calls. InvalidateSurface draws for real on an SKSurface
-// of the view's size and keeps the last image, so that the phone can save it.
+// of the view's size in pixels (as on Android: one canvas pixel per display pixel) and keeps the last
+// image, so that the phone can save it.
 using System;
 using SkiaSharp;
 using Xamarin.Forms;
@@ -28,7 +29,8 @@ namespace SkiaSharp.Views.Forms
 
         public void InvalidateSurface()
         {
-            int width = (int)Math.Ceiling(Width), height = (int)Math.Ceiling(Height);
+            double scale = Device.Info?.ScalingFactor ?? 1;
+            int width = (int)Math.Ceiling(Width * scale), height = (int)Math.Ceiling(Height * scale);
             if (width <= 0 || height <= 0)
                 return;
             var info = new SKImageInfo(width, height);
