@@ -1,5 +1,5 @@
 // The user's commands, one a line from standard input: tap TEXT, type TARGET TEXT, back,
-// wait TEXT [SECONDS], shot NAME, show, quit (also at the end of the input). Each runs on the UI thread.
+// wait TEXT [SECONDS], shot NAME, colors TEXT, show, quit (also at the end of the input). Each runs on the UI thread.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,6 +38,7 @@ namespace Phone
                     case "back": OnUi(ui, () => Back(activity())); break;
                     case "wait": Wait(ui, rest); break;
                     case "shot": OnUi(ui, () => Shot(rest)); break;
+                    case "colors": OnUi(ui, () => Colors(rest)); break;
                     case "show": OnUi(ui, () => Screen.PrintIfChanged(true)); break;
                     case "quit": Quit(ui); break;
                     default: Console.WriteLine("unknown command: " + words[0]); break;
@@ -181,6 +182,29 @@ namespace Phone
                 OnUi(ui, () => Screen.PrintIfChanged());
             else
                 Console.WriteLine("wait: \"" + text + "\" is not on the screen after " + seconds + " s");
+        }
+
+        /// <summary>Prints the colours of the frames in the list row showing TEXT (a device's marker, say).</summary>
+        static void Colors(string text)
+        {
+            Element row = Screen.Visible(Platform.ShownPage, true).FirstOrDefault(v => v.Text != null && v.Text.Contains(text)).Element;
+            while (row != null && !(row.Parent is ItemsView || row.Parent is ListView || row.Parent is Cell || row.Parent is Page))
+                row = row.Parent;
+            if (row == null)
+            {
+                Console.WriteLine("colors: no row shows \"" + text + "\"");
+                return;
+            }
+            var frames = new List<Frame>();
+            void Find(Element element)
+            {
+                if (element is Frame frame)
+                    frames.Add(frame);
+                foreach (Element child in Platform.GetChildren(element))
+                    Find(child);
+            }
+            Find(row);
+            Console.WriteLine("colors: " + string.Join(" ", frames.Select(f => f.BackgroundColor.ToHex())));
         }
 
         /// <summary>Saves each canvas view on the screen as NAME-N.png.</summary>

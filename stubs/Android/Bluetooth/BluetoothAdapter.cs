@@ -1,6 +1,8 @@
 // Stands in for Mono.Android's Android.Bluetooth adapter and remote device: the phone's Bluetooth radio,
 // switched on, with the QuickLink dongles the phone put in range (DonglesInRange.Add).
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Android.Bluetooth.LE;
 
@@ -14,7 +16,8 @@ namespace Android.Bluetooth
     }
 
     /// <summary>
-    /// The dongles the radio can reach. The phone adds one per device file.
+    /// The dongles the radio can reach. The phone adds one per device file; a dongle whose file gives a
+    /// range leaves that many seconds after it was added.
     /// </summary>
     public static class DonglesInRange
     {
@@ -33,7 +36,7 @@ namespace Android.Bluetooth
         {
             lock (Devices)
             {
-                return new List<BluetoothDevice>(Devices);
+                return Devices.Where(d => (DateTime.Now - d.Added).TotalSeconds < d.Dongle.File.Range).ToList();
             }
         }
     }
@@ -69,6 +72,8 @@ namespace Android.Bluetooth
     public class BluetoothDevice
     {
         internal readonly QuickLinkDongle Dongle;
+        internal readonly DateTime Added = DateTime.Now;
+        private int Scans;
 
         internal BluetoothDevice(QuickLinkDongle dongle)
         {
@@ -81,6 +86,12 @@ namespace Android.Bluetooth
         }
 
         public Bond BondState { get; private set; } = Bond.None;
+
+        /// <summary>The signal of the next scan result: the device file's values in turn.</summary>
+        internal int NextRssi()
+        {
+            return Dongle.File.Rssi[Scans++ % Dongle.File.Rssi.Length];
+        }
 
         public bool CreateBond()
         {

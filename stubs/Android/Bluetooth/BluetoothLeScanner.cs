@@ -65,7 +65,7 @@ namespace Android.Bluetooth.LE
         {
             foreach (BluetoothDevice device in DonglesInRange.All())
             {
-                ScanResult result = new ScanResult(device, device.Dongle.File.Rssi);
+                ScanResult result = new ScanResult(device, device.NextRssi());
                 Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
                 {
                     bool scanning;

@@ -11,7 +11,8 @@ namespace Android.Bluetooth
     /// <summary>
     /// Device file: plain text, one item a line; '#' starts a comment, blank lines are skipped.
     ///   name TEXT         the advertised Bluetooth name (the app lists it only if it contains "QuickLink")
-    ///   rssi N            the signal strength each scan result reports, in dBm
+    ///   rssi N [N ...]    the signal strength the scan results report in turn, in dBm
+    ///   range SECONDS     the dongle is in range only for this long after the phone starts (default: always)
     ///   pin HHHH          the PIN as typed on the lock screen (four digits, read as hex like the app does)
     ///   PGN XX XX ...     a PGN in hex as shared/protocol.md writes it (EE00, 1F018), then its data bytes in hex:
     ///     EE00                the NAME, sent when the app requests it (0xEA00)
@@ -19,6 +20,8 @@ namespace Android.Bluetooth
     ///                         order; a dump goes out in 64-byte blocks (the last one filled with 00)
     ///     any other PGN       a message of the status table, broadcast in file order about once a
     ///                         second and on each SendAll; a later line for the same PGN replaces it
+    ///   after SECONDS PGN XX ...  from SECONDS after the app first listens, this message of the status table
+    ///                     takes these bytes (the device's value changes)
     /// </summary>
     internal class DeviceFile
     {
@@ -26,11 +29,20 @@ namespace Android.Bluetooth
         public const uint HistoryDump = 0x1FFE6;
         public const uint FunctionDump = 0x1FFE2;
 
+        public class Change
+        {
+            public double Seconds;
+            public uint Pgn;
+            public byte[] Data;
+        }
+
         public string Name;
-        public int Rssi;
+        public int[] Rssi = { 0 };
+        public double Range = double.PositiveInfinity;
         public int Pin = -1;
         public readonly List<KeyValuePair<uint, byte[]>> Messages = new List<KeyValuePair<uint, byte[]>>();
         public readonly Dictionary<uint, byte[]> Dumps = new Dictionary<uint, byte[]>();
+        public readonly List<Change> Changes = new List<Change>();
 
         public static DeviceFile Load(string path)
         {
@@ -55,7 +67,24 @@ namespace Android.Bluetooth
                             file.Name = rest;
                             break;
                         case "rssi":
-                            file.Rssi = int.Parse(rest, CultureInfo.InvariantCulture);
+                            file.Rssi = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)
+                                .Select(r => int.Parse(r, CultureInfo.InvariantCulture)).ToArray();
+                            break;
+                        case "range":
+                            file.Range = double.Parse(rest, CultureInfo.InvariantCulture);
+                            break;
+                        case "after":
+                            string[] change = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                            if (change.Length < 3)
+                            {
+                                throw new FormatException();
+                            }
+                            file.Changes.Add(new Change
+                            {
+                                Seconds = double.Parse(change[0], CultureInfo.InvariantCulture),
+                                Pgn = uint.Parse(change[1], NumberStyles.HexNumber),
+                                Data = change.Skip(2).Select(b => byte.Parse(b, NumberStyles.HexNumber)).ToArray()
+                            });
                             break;
                         case "pin":
                             file.Pin = int.Parse(rest, NumberStyles.HexNumber);

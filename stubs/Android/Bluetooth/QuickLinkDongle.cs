@@ -36,6 +36,8 @@ namespace Android.Bluetooth
         private BluetoothGattCharacteristic TalkOn;
         private Timer Broadcast;
         private readonly BlockingCollection<Notification> Outgoing = new BlockingCollection<Notification>();
+        private readonly List<DeviceFile.Change> Changes;
+        private DateTime? FirstListened;
 
         internal QuickLinkDongle(DeviceFile file)
         {
@@ -50,6 +52,7 @@ namespace Android.Bluetooth
                 Dumps[dump.Key] = dump.Value.ToArray();
             }
             Pin = file.Pin;
+            Changes = file.Changes.ToList();
             new Thread(SendNotifications) { IsBackground = true, Name = "QuickLink " + file.Name }.Start();
         }
 
@@ -65,11 +68,13 @@ namespace Android.Bluetooth
                 TalkOn = characteristic;
                 Incoming.Clear();
                 LastFrame = null;
+                FirstListened = FirstListened ?? DateTime.Now;
                 Broadcast?.Dispose();
                 Broadcast = new Timer(_ =>
                 {
                     lock (Sync)
                     {
+                        ApplyChanges();
                         SendTable();
                     }
                 }, null, 0, 1000);
@@ -318,6 +323,20 @@ namespace Android.Bluetooth
         private void Acknowledge(byte source, uint pgn, bool positive)
         {
             Send(0xE800, new byte[] { (byte)(positive ? 0 : 1), 0xFF, 0xFF, 0xFF, source, (byte)pgn, (byte)(pgn >> 8), (byte)(pgn >> 16) });
+        }
+
+        /// <summary>The device file's value changes whose time has come replace their messages.</summary>
+        private void ApplyChanges()
+        {
+            foreach (DeviceFile.Change change in Changes.Where(c => (DateTime.Now - FirstListened.Value).TotalSeconds >= c.Seconds).ToList())
+            {
+                if (!Messages.ContainsKey(change.Pgn))
+                {
+                    TableOrder.Add(change.Pgn);
+                }
+                Messages[change.Pgn] = change.Data.ToArray();
+                Changes.Remove(change);
+            }
         }
 
         /// <summary>Every message of the status table but the NAME, in the device file's order.</summary>
