@@ -54,10 +54,10 @@ namespace DashboardMobile.Tests
                 Variant("ExpertModular", "em", "rssi -80 -92"),
                 Phone.DeviceFile("Soltatec2"),
                 Variant("Soltatec2", "other", "name Other Dongle"),
-                Variant("SoltatecDC", "gone", "name QuickLink Gone", "range 3"),
+                Variant("SoltatecDC", "gone", "name QuickLink Gone", "range 6"),
             };
             string output = phone.Run(null, devices, "tap Add Device", "show", "tap I understand", "wait QuickLink Gone",
-                "wait QuickLink EM", "show", "tap QuickLink S2", "tap Cancel", Pause(12), "show",
+                "wait QuickLink EM", "show", "tap QuickLink S2", "tap Cancel", Pause(15), "show",
                 "tap QuickLink EM", "tap Connect", "wait Via QuickLink EM 20", "show");
 
             Assert.Contains("Alert: Location Permission Needed", After(output, "tap Add Device"));
@@ -98,12 +98,12 @@ namespace DashboardMobile.Tests
         [Fact]
         public void DashboardsShowTheLiveValuesOfEachFamily()
         {
-            // Each device raises its bank 1 voltage 8 s after the app first listens.
+            // Each device raises its bank 1 voltage 10 s after the app first listens.
             string[] devices =
             {
-                Variant("ExpertModular", "em", "after 8 1F018 00 00 14 05 0C 10 7A 82"),
-                Variant("Soltatec2", "s2", "after 8 1F018 00 00 14 05 F4 13 7A 82"),
-                Variant("SoltatecDC", "dc", "after 8 1F018 00 00 78 05 08 19 7A 82"),
+                Variant("ExpertModular", "em", "after 10 1F018 00 00 14 05 0C 10 7A 82"),
+                Variant("Soltatec2", "s2", "after 10 1F018 00 00 14 05 F4 13 7A 82"),
+                Variant("SoltatecDC", "dc", "after 10 1F018 00 00 78 05 08 19 7A 82"),
             };
             string shot(string name) => "shot " + Path.Combine(phone.Data, name);
             string output = phone.Run(Saved, devices,
