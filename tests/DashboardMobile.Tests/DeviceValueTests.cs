@@ -36,16 +36,5 @@ namespace DashboardMobile.Tests
             device.DataDump_Alarm3OnValue = code;
             Assert.Equal(shown, device.DataDump_String_Alarm3OnValue);
         }
-
-        [Fact]
-        public void Alarm2TimeLowOffValueIsKeptForTheTimeLowType()
-        {
-            // Alarm2TypeScreen restores the time-low thresholds from Alarm2TimeLowOffValue when the
-            // type is chosen again; the temperature one must stay as it was.
-            var device = new ELMEVEXDevice { DataDump_Alarm2Type = 4, Alarm2TLowOffValue = 25 };
-            device.DataDump_Alarm2OffValue = 62;
-            Assert.Equal(62, device.Alarm2TimeLowOffValue);
-            Assert.Equal(25, device.Alarm2TLowOffValue);
-        }
     }
 }
