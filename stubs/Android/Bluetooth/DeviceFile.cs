@@ -13,6 +13,8 @@ namespace Android.Bluetooth
     ///   name TEXT         the advertised Bluetooth name (the app lists it only if it contains "QuickLink")
     ///   rssi N            the signal strength each scan result reports, in dBm
     ///   pin HHHH          the PIN as typed on the lock screen (four digits, read as hex like the app does)
+    ///   announce ANSWER   how the device answers the function dump write announce (0xD500, 0x1FFE0):
+    ///                     ack (the default), nak (a negative acknowledge) or silent (no answer)
     ///   PGN XX XX ...     a PGN in hex as shared/protocol.md writes it (EE00, 1F018), then its data bytes in hex:
     ///     EE00                the NAME, sent when the app requests it (0xEA00)
     ///     1FFEA, 1FFE6, 1FFE2 the status, history and function dump; lines of the same dump append in
@@ -29,6 +31,7 @@ namespace Android.Bluetooth
         public string Name;
         public int Rssi;
         public int Pin = -1;
+        public string Announce = "ack";
         public readonly List<KeyValuePair<uint, byte[]>> Messages = new List<KeyValuePair<uint, byte[]>>();
         public readonly Dictionary<uint, byte[]> Dumps = new Dictionary<uint, byte[]>();
 
@@ -59,6 +62,13 @@ namespace Android.Bluetooth
                             break;
                         case "pin":
                             file.Pin = int.Parse(rest, NumberStyles.HexNumber);
+                            break;
+                        case "announce":
+                            if (rest != "ack" && rest != "nak" && rest != "silent")
+                            {
+                                throw new FormatException();
+                            }
+                            file.Announce = rest;
                             break;
                         default:
                             uint pgn = uint.Parse(parts[0], NumberStyles.HexNumber);

@@ -198,7 +198,11 @@ namespace Android.Bluetooth
                     break;
                 case 0xD500: // function dump write: announce
                 case 0x1FFE0:
-                    if (Dumps.ContainsKey(DeviceFile.FunctionDump))
+                    if (File.Announce == "silent")
+                    {
+                        break;
+                    }
+                    if (File.Announce == "ack" && Dumps.ContainsKey(DeviceFile.FunctionDump))
                     {
                         StagedFunctionDump = Dumps[DeviceFile.FunctionDump].ToArray();
                         Acknowledge(source, pgn, true);
