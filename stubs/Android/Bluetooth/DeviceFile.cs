@@ -14,6 +14,8 @@ namespace Android.Bluetooth
     ///   rssi N [N ...]    the signal strength the scan results report in turn, in dBm
     ///   range SECONDS     the dongle is in range only for this long after the phone starts (default: always)
     ///   pin HHHH          the PIN as typed on the lock screen (four digits, read as hex like the app does)
+    ///   announce ANSWER   how the device answers the function dump write announce (0xD500, 0x1FFE0):
+    ///                     ack (the default), nak (a negative acknowledge) or silent (no answer)
     ///   PGN XX XX ...     a PGN in hex as shared/protocol.md writes it (EE00, 1F018), then its data bytes in hex:
     ///     EE00                the NAME, sent when the app requests it (0xEA00)
     ///     1FFEA, 1FFE6, 1FFE2 the status, history and function dump; lines of the same dump append in
@@ -40,6 +42,7 @@ namespace Android.Bluetooth
         public int[] Rssi = { 0 };
         public double Range = double.PositiveInfinity;
         public int Pin = -1;
+        public string Announce = "ack";
         public readonly List<KeyValuePair<uint, byte[]>> Messages = new List<KeyValuePair<uint, byte[]>>();
         public readonly Dictionary<uint, byte[]> Dumps = new Dictionary<uint, byte[]>();
         public readonly List<Change> Changes = new List<Change>();
@@ -88,6 +91,13 @@ namespace Android.Bluetooth
                             break;
                         case "pin":
                             file.Pin = int.Parse(rest, NumberStyles.HexNumber);
+                            break;
+                        case "announce":
+                            if (rest != "ack" && rest != "nak" && rest != "silent")
+                            {
+                                throw new FormatException();
+                            }
+                            file.Announce = rest;
                             break;
                         default:
                             uint pgn = uint.Parse(parts[0], NumberStyles.HexNumber);
