@@ -97,5 +97,128 @@ namespace DashboardMobile.Tests
             Rows(shown[12], "Auto-Sync Mode", "Legacy", "Auto-Sync Voltage", "13.5V", "Auto-Sync Current", "2.0%",
                 "Auto-Sync Time", "1 min.", "Auto-Sync Sensitivity", "5", "Bank 1 Series Cell Count", "6", "Temperature Averaging Filter", "1");
         }
+
+        [Fact]
+        public void EditorsChangeValuesAndSavingWritesThemToTheDevice()
+        {
+            string output = Run(Phone.DeviceFile("ExpertModular"), ToSetup.Concat(new[] {
+                "tap Battery Bank 1", "wait Peukert",
+                // numeric: the renderer keeps only digits; out of range asks; an empty entry keeps the value
+                "tap Battery Capacity", "wait Range", "type BatteryCapacityBox 12a", "show", "tap arrow_left_icon.png", "wait 12Ah",
+                "tap Battery Capacity", "wait Range", "type BatteryCapacityBox 5", "tap arrow_left_icon.png", "wait Out of Range", "show",
+                "tap Change value", "show", "tap arrow_left_icon.png", "wait Out of Range", "tap Cancel", "wait Peukert",
+                "tap Battery Capacity", "wait Range", "type BatteryCapacityBox ", "tap arrow_left_icon.png", "wait Peukert",
+                // list: the tick moves
+                "tap Battery Type", "wait LiFePO4", "tap Gel", "show", "tap arrow_left_icon.png", "wait Peukert", "show",
+                "tap arrow_left_icon.png", "wait Advanced",
+                // on/off
+                "tap Display", "wait Show Voltage", "tap Show Voltage", "wait On", "tap Off", "show", "tap arrow_left_icon.png",
+                "wait Auto Hide", "tap arrow_left_icon.png", "wait Save settings", "show",
+                "tap Save settings", "wait Save Settings?", "tap Save", "wait Manual Synchronize 20" })
+                .Concat(ToSetup).Concat(new[] {
+                "tap Battery Bank 1", "wait Peukert", "show", "tap arrow_left_icon.png", "wait Advanced",
+                "tap Display", "wait Auto Hide", "show" }).ToArray());
+            string[] shown = Shown(output);
+            Assert.Equal(9, shown.Length);
+            Assert.Contains("Entry BatteryCapacityBox: 12\n", shown[0]);
+            Assert.Contains("Alert: Out of Range [Change value] [Cancel]", shown[1]);
+            Assert.Contains("Page: ExpertModularBank1CapacityScreen", shown[2]);
+            Assert.DoesNotContain("Alert:", shown[2]);
+            Assert.Contains("row: Gel | ✓\n  row: AGM\n", shown[3]);
+            Rows(shown[4], "Battery Type", "Gel", "Battery Capacity", "12Ah");
+            Assert.Contains("row: Off | ✓\n  row: On\n", shown[5]);
+            Assert.Contains("Save settings and return home", shown[6]);
+            // read back from the device after the save: the new values are kept, the others unchanged
+            Assert.DoesNotContain("Save settings and return home", output.Substring(output.LastIndexOf("> tap Setup")));
+            Rows(shown[7], "Battery Type", "Gel", "Battery Capacity", "12Ah", "Nominal Discharge Rate", "20h",
+                "Nominal Temperature", "25°C", "Peukert's Exponent", "1.25", "Average Battery Temperature", "25°C", "Name", "House");
+            Rows(shown[8], "Show Voltage", "Off", "Show Current", "On", "Show Bank 3 Voltage", "Off", "Auto Hide Parameter", "Off");
+        }
+
+        [Fact]
+        public void NumericEditorsTakeTheirMinimumAndMaximumAndRefuseBeyond()
+        {
+            string[] Limits(string row, string box, string below, string min, string above, string max) => new[] {
+                "tap " + row, "wait Range", "type " + box + " " + below, "tap arrow_left_icon.png", "wait Out of Range", "tap Change value",
+                "type " + box + " " + min, "tap arrow_left_icon.png", "wait Contact", "show",
+                "tap " + row, "wait Range", "type " + box + " " + above, "tap arrow_left_icon.png", "wait Out of Range", "tap Change value",
+                "type " + box + " " + max, "tap arrow_left_icon.png", "wait Contact", "show" };
+            string output = Run(AlarmsOnDevice(), ToSetup.Concat(new[] {
+                    "tap Battery Bank 1", "wait Peukert",
+                    "tap Battery Capacity", "wait Range", "type BatteryCapacityBox 9", "tap arrow_left_icon.png", "wait Out of Range", "tap Change value",
+                    "type BatteryCapacityBox 10", "tap arrow_left_icon.png", "wait Peukert", "show",
+                    "tap Battery Capacity", "wait Range", "type BatteryCapacityBox 10001", "tap arrow_left_icon.png", "wait Out of Range", "tap Change value",
+                    "type BatteryCapacityBox 10000", "tap arrow_left_icon.png", "wait Peukert", "show",
+                    "tap arrow_left_icon.png", "wait Advanced", "tap Alarm 1", "wait Contact" })
+                .Concat(Limits("On Value", "Alarm1OnValueBox", "6.9", "7", "70.1", "70"))
+                .Concat(new[] { "tap arrow_left_icon.png", "wait Advanced", "tap Alarm 3", "wait Contact" })
+                .Concat(Limits("On Value", "Alarm3OnValueBox", "0.9", "1", "600", "599")).ToArray());
+            string[] shown = Shown(output);
+            Assert.Equal(6, shown.Length);
+            Assert.Equal(6, output.Split("Alert: Out of Range").Length - 1);
+            Rows(shown[0], "Battery Capacity", "10Ah");
+            Rows(shown[1], "Battery Capacity", "10000Ah");
+            Rows(shown[2], "On Value", "7.0V");
+            Rows(shown[3], "On Value", "70.0V");
+            Rows(shown[4], "On Value", "1.0A");
+            Rows(shown[5], "On Value", "599.0A");
+        }
+
+        [Fact]
+        public void DeviceRefusingTheWriteGivesFailedToSaveSetupAndKeepsItsDump()
+        {
+            string device = Variant(lines => lines.Append("announce nak").ToArray());
+            string output = Run(device, ToSetup.Concat(new[] {
+                "tap Display", "wait Show Voltage", "tap Show Voltage", "wait On", "tap Off", "tap arrow_left_icon.png",
+                "wait Auto Hide", "tap arrow_left_icon.png", "wait Save settings", "tap Save settings", "wait Save Settings?", "tap Save",
+                "wait Failed to Save Setup", "show", "tap Try Again", "wait Failed to Save Setup", "show", "tap Don't Save",
+                "wait Manual Synchronize", "show" }).Concat(ToSetup).Concat(new[] { "tap Display", "wait Auto Hide", "show" }).ToArray());
+            string[] shown = Shown(output);
+            Assert.Equal(4, shown.Length);
+            Assert.Contains("Alert: Failed to Save Setup | An error occured while saving setup data. Would you like to try again? [Try Again] [Don't Save]", shown[0]);
+            Assert.Contains("Alert: Failed to Save Setup", shown[1]);
+            Assert.Contains("Page: ExpertModularSettingsScreen", shown[2]);
+            Rows(shown[3], "Show Voltage", "On");
+        }
+
+        [Fact]
+        public void InstallerLockSendsSetupRowsToThePinPageUntilTheRightPinUnlocks()
+        {
+            // locked by the device with its own PIN 1234
+            string device = Variant(lines => lines.Select(l => l.StartsWith("1F00E") ? "1F00E 0A FF FF 7F FF FF FF FF" : l).ToArray());
+            string output = Run(device, ToSetup.Concat(new[] {
+                "tap Battery Bank 1", "wait Peukert", "tap Battery Type", "wait Unlock Device", "show",
+                "tap 4", "tap 3", "tap 2", "tap 1", "wait Incorrect PIN code", "show", "tap OK",
+                "tap 1", "tap 2", "tap 3", "tap 4", "wait Peukert", "show", "tap Battery Type", "wait LiFePO4", "show",
+                "tap arrow_left_icon.png", "wait Peukert", "tap arrow_left_icon.png", "wait Advanced", "tap arrow_left_icon.png",
+                "wait Lock Setup", "tap Lock Setup", "wait Lock Device", "tap 5", "tap 6", "tap 7", "tap 8", "wait Unlock Setup", "show",
+                "tap Setup", "wait Advanced 20", "tap Alarm 1", "wait Contact", "tap Warning", "wait Page: ExpertModularLockUnlockScreen", "show",
+                "tap 5", "tap 6", "tap 7", "tap 8", "wait Contact", "tap Warning", "wait Page: ExpertModularAlarm1WarningScreen", "show" }).ToArray());
+            string[] shown = Shown(output);
+            Assert.Equal(7, shown.Length);
+            Assert.Contains("Page: ExpertModularLockUnlockScreen", shown[0]);
+            Assert.Contains("Alert: Incorrect PIN code [OK]", shown[1]);
+            Assert.Contains("Page: ExpertModularBank1SettingsScreen", shown[2]);
+            Assert.DoesNotContain("lock_icon.png", shown[2]);
+            Assert.Contains("Page: ExpertModularBank1TypeScreen", shown[3]);
+            Assert.Contains("Unlock Setup & Reset Menu", shown[4]);
+            Assert.Contains("Button:  (lock_icon.png)", shown[4]);
+            Assert.Contains("Page: ExpertModularLockUnlockScreen", shown[5]);
+            Assert.Contains("Page: ExpertModularAlarm1WarningScreen", shown[6]);
+        }
+
+        [Fact]
+        public void ResetsAndManualSynchronizeAreAnsweredByTheDevice()
+        {
+            string output = Run(Phone.DeviceFile("ExpertModular"), new[] { "tap Reset", "wait Factory Reset" }
+                .Concat(new[] { "Reset Alarms", "Reset Maintenance Hours", "Reset Battery", "Factory Reset" }
+                    .SelectMany(reset => new[] { "tap " + reset, "wait Confirm Reset", "tap Reset", "wait Factory Reset" }))
+                .Concat(new[] { "tap arrow_left_icon.png", "wait Manual Synchronize", "tap Manual Synchronize",
+                    "wait Confirm Manual Synchronize", "tap Synchronize", "wait Failed 3", "show" }).ToArray());
+            Assert.Equal(4, output.Split("Alert: Confirm Reset").Length - 1);
+            Assert.Contains("Alert: Confirm Manual Synchronize", output);
+            Assert.DoesNotContain("Failed", output.Replace("wait Failed", "").Replace("\"Failed\"", ""));
+            Assert.Contains("Page: ExpertModularSettingsScreen", Phone.LastShown(output));
+        }
     }
 }
