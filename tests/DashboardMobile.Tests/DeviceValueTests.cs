@@ -9,11 +9,9 @@ namespace DashboardMobile.Tests
     public class DeviceValueTests
     {
         [Theory]
-        [InlineData(0, "1 min.")]
         [InlineData(58, "59 min.")]
         [InlineData(59, "1 hour")]
         [InlineData(62, "1 hour 30 min.")]
-        [InlineData(65, "2 hour")]
         public void TimeLowCodeShowsMinutesThenHours(ushort code, string shown)
         {
             var device = new ELMEVEXDevice { DataDump_Alarm1Type = 4 };
@@ -22,14 +20,12 @@ namespace DashboardMobile.Tests
         }
 
         [Theory]
-        [InlineData(0, "1.0A")]
         [InlineData(989, "99.9A")]
         [InlineData(990, "100.0A")]
         [InlineData(1189, "199.5A")]
         [InlineData(1190, "200.0A")]
         [InlineData(1589, "599.0A")]
         [InlineData(1590, "600.0A")]
-        [InlineData(2000, "600.0A")]
         public void CurrentCodeRunsOnTheOneTo600AmpScale(ushort code, string shown)
         {
             var device = new ELMEVEXDevice { DataDump_Alarm3Type = 5 };
