@@ -41,7 +41,7 @@ namespace DashboardMobile.Tests
                     "tap arrow_left_icon.png", "tap Terms of Use", "wait Web:", "show", "tap arrow_left_icon.png",
                     "tap www.northwind-instruments.example",
                 }).ToArray());
-            string[] shown = SoltatecSettingsTests.Shown(output);
+            string[] shown = Phone.Shown(output);
             Assert.Contains("App version\n" + version + "\n", shown[0]);
             Assert.Contains("Page: PolicyScreen", shown[1]);
             Assert.Contains("Web: Privacy Policy", shown[1]);

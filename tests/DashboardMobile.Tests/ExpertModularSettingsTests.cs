@@ -48,10 +48,6 @@ namespace DashboardMobile.Tests
             return lines;
         });
 
-        /// <summary>The screens the script's `show` commands printed, in order.</summary>
-        static string[] Shown(string output) =>
-            output.Split("> show").Skip(1).Select(s => s.Contains("\n> ") ? s.Substring(0, s.IndexOf("\n> ")) : s).ToArray();
-
         /// <summary>A settings row as the screen prints it: its name, then its value.</summary>
         static string Row(string name, string value) => name + "\n" + value + "\n";
 
@@ -72,7 +68,7 @@ namespace DashboardMobile.Tests
                     ("Alarm 4", "Contact"), ("Display", "Auto Hide"), ("Global", "Temperature Units"), ("Advanced", "Averaging Filter") }
                     .SelectMany(page => new[] { "tap " + page.Item1, "wait " + page.Item2, "show", "tap arrow_left_icon.png", "wait Advanced" }))
                 .ToArray());
-            string[] shown = Shown(output);
+            string[] shown = Phone.Shown(output);
             Assert.Equal(13, shown.Length);
             Rows(shown[0], "State of Health", "98 %", "Alarm 1", "Off", "Total Hours", "1250 h", "Maintenance Hours", "250 h",
                 "Hours Since Charged", "12 h", "Hours Since Synchronized", "36 h");
@@ -118,7 +114,7 @@ namespace DashboardMobile.Tests
                 .Concat(ToSetup).Concat(new[] {
                 "tap Battery Bank 1", "wait Peukert", "show", "tap arrow_left_icon.png", "wait Advanced",
                 "tap Display", "wait Auto Hide", "show" }).ToArray());
-            string[] shown = Shown(output);
+            string[] shown = Phone.Shown(output);
             Assert.Equal(9, shown.Length);
             Assert.Contains("Entry BatteryCapacityBox: 12\n", shown[0]);
             Assert.Contains("Alert: Out of Range [Change value] [Cancel]", shown[1]);
@@ -153,7 +149,7 @@ namespace DashboardMobile.Tests
                 .Concat(Limits("On Value", "Alarm1OnValueBox", "6.9", "7", "70.1", "70"))
                 .Concat(new[] { "tap arrow_left_icon.png", "wait Advanced", "tap Alarm 3", "wait Contact" })
                 .Concat(Limits("On Value", "Alarm3OnValueBox", "0.9", "1", "600", "599")).ToArray());
-            string[] shown = Shown(output);
+            string[] shown = Phone.Shown(output);
             Assert.Equal(6, shown.Length);
             Assert.Equal(6, output.Split("Alert: Out of Range").Length - 1);
             Rows(shown[0], "Battery Capacity", "10Ah");
@@ -173,7 +169,7 @@ namespace DashboardMobile.Tests
                 "wait Auto Hide", "tap arrow_left_icon.png", "wait Save settings", "tap Save settings", "wait Save Settings?", "tap Save",
                 "wait Failed to Save Setup", "show", "tap Try Again", "wait Failed to Save Setup", "show", "tap Don't Save",
                 "wait Manual Synchronize", "show" }).Concat(ToSetup).Concat(new[] { "tap Display", "wait Auto Hide", "show" }).ToArray());
-            string[] shown = Shown(output);
+            string[] shown = Phone.Shown(output);
             Assert.Equal(4, shown.Length);
             Assert.Contains("Alert: Failed to Save Setup | An error occured while saving setup data. Would you like to try again? [Try Again] [Don't Save]", shown[0]);
             Assert.Contains("Alert: Failed to Save Setup", shown[1]);
@@ -194,7 +190,7 @@ namespace DashboardMobile.Tests
                 "wait Lock Setup", "tap Lock Setup", "wait Lock Device", "tap 5", "tap 6", "tap 7", "tap 8", "wait Unlock Setup", "show",
                 "tap Setup", "wait Advanced 20", "tap Alarm 1", "wait Contact", "tap Warning", "wait Page: ExpertModularLockUnlockScreen", "show",
                 "tap 5", "tap 6", "tap 7", "tap 8", "wait Contact", "tap Warning", "wait Page: ExpertModularAlarm1WarningScreen", "show" }).ToArray());
-            string[] shown = Shown(output);
+            string[] shown = Phone.Shown(output);
             Assert.Equal(7, shown.Length);
             Assert.Contains("Page: ExpertModularLockUnlockScreen", shown[0]);
             Assert.Contains("Alert: Incorrect PIN code [OK]", shown[1]);

@@ -59,6 +59,9 @@ namespace DashboardMobile.Tests
             }
         }
 
+        /// <summary>The screens the script's `show` commands printed, in order.</summary>
+        public static string[] Shown(string output) => output.Split("> show").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
+
         /// <summary>The screen the last `show` printed.</summary>
         public static string LastShown(string output) => output.Substring(output.LastIndexOf("> show"));
     }

@@ -25,15 +25,12 @@ namespace DashboardMobile.Tests
             new[] { "tap House bank", "wait Location Permission", "tap I understand", "wait 12.80 30", "tap settings_icon.png", "tap Setup", "wait Alarm 1 20" }
             .Concat(script).ToArray());
 
-        /// <summary>Each screen a `show` printed, in order.</summary>
-        static string[] Shown(string output) => output.Split("> show").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
-
         [Fact]
         public void VHighBank3TypeBringsItsOwnThresholdsOnAlarms1_2And4()
         {
             // Setup fills the per-type thresholds with defaults before the dump, which sets only the
             // current type's: V.Low bank 3 is 10.5/11.0V, V.High bank 3 16.0/16.5V.
-            string[] screens = Shown(OnExpertModularSetup(Phone.DeviceFile("ExpertModular"),
+            string[] screens = Phone.Shown(OnExpertModularSetup(Phone.DeviceFile("ExpertModular"),
                 "tap Alarm 1", "tap Type", "tap V.High (Bank 3)", "back", "show", "back",
                 "tap Alarm 2", "tap Type", "tap V.High (Bank 3)", "back", "show", "back",
                 "tap Alarm 4", "tap Type", "tap V.High (Bank 3)", "back", "show"));
@@ -50,7 +47,7 @@ namespace DashboardMobile.Tests
         public void Alarm2TimeLowOffValueIsKeptAcrossATypeChange()
         {
             // 45 min. goes to the time-low threshold; T.Low keeps its own (default 21: 1°C).
-            string[] screens = Shown(OnExpertModularSetup(Phone.DeviceFile("ExpertModular"),
+            string[] screens = Phone.Shown(OnExpertModularSetup(Phone.DeviceFile("ExpertModular"),
                 "tap Alarm 2", "tap Type", "tap Time.Low (bank 1)", "back", "tap Off Value", "tap 45 min.", "back",
                 "tap Type", "tap T.Low (bank 1)", "back", "show",
                 "tap Type", "tap Time.Low (bank 1)", "back", "show"));

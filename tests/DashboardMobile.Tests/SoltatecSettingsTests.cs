@@ -28,10 +28,6 @@ namespace DashboardMobile.Tests
             "tap " + name, "tap I understand", "wait Operating Mode 30", "tap settings_icon.png", "wait About This App",
         };
 
-        /// <summary>What each `show` printed, in order.</summary>
-        public static string[] Shown(string output) =>
-            output.Split("> show").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
-
         /// <summary>Soltatec2.txt with one status message replaced, written into the phone's data folder.</summary>
         string Soltatec2With(string message, string replacement)
         {
@@ -55,7 +51,7 @@ namespace DashboardMobile.Tests
                 "wait Save settings", "tap Save settings", "wait Save Settings?", "tap Save", "wait About This App 30",
                 "tap Setup", "wait Power Supply 20", "tap Power Supply", "wait Fixed output", "show",
             }).ToArray());
-            string[] shown = Shown(output);
+            string[] shown = Phone.Shown(output);
             Assert.Contains("Battery Type\nAGM\n", shown[0]);
             Assert.Contains("Charge Voltage\n14.4V\n", shown[0]);
             Assert.Contains("Charge Current\n20A\n", shown[0]);
@@ -85,7 +81,7 @@ namespace DashboardMobile.Tests
                 Back, "wait Save settings", Back, "wait Save Settings?", "tap Save", "wait About This App 30",
                 "tap Setup", "wait QuickLink 20", "tap Input", "wait Start Delay", "show",
             }).ToArray());
-            string[] shown = Shown(output);
+            string[] shown = Phone.Shown(output);
             Assert.Contains("Battery Type\nAGM\n", shown[0]);
             Assert.Contains("Battery Temperature\n25°C\n", shown[0]);
             Assert.Contains("Max. Charge Current\n50A\n", shown[0]);
@@ -113,7 +109,7 @@ namespace DashboardMobile.Tests
                 Back, "wait Mode", Back, "tap Reset to Factory Defaults", "tap Factory Reset", "wait Confirm Reset", "tap Reset",
                 "wait About This App 20", "show", Back, "wait Canvas", "show",
             }).ToArray());
-            string[] shown = Shown(output);
+            string[] shown = Phone.Shown(output);
             Assert.Contains("row: " + mode + " | ✓", shown[0]);
             Assert.Contains("Page: " + family + "SettingsScreen", shown[1]);
             Assert.DoesNotContain("Alert:", shown[1]);
@@ -131,7 +127,7 @@ namespace DashboardMobile.Tests
                 "tap Operating Mode", "wait Mode", "tap Mode", "wait ✓", "tap Night Mode", "wait Failed", "show",
                 "tap Ok", Back, Back, Back, "wait Canvas", "show",
             }).ToArray());
-            string[] shown = Shown(output);
+            string[] shown = Phone.Shown(output);
             Assert.Contains("Alert: Failed to change operating mode", shown[0]);
             Assert.Contains("row: On | ✓", shown[0]);
             Assert.Contains("Operating Mode\nOn\n", shown[1]);
@@ -148,7 +144,7 @@ namespace DashboardMobile.Tests
                 "tap On", Back, Back, "wait Save settings", Back, "wait Save Settings?", "tap Save", "wait Installer Lock", "show",
                 "tap OK", "wait About This App", "tap Setup", "wait Power Supply 20", "tap Power Supply", "wait Fixed output", "show",
             }).ToArray());
-            string[] shown = Shown(output);
+            string[] shown = Phone.Shown(output);
             Assert.Contains("Alert: Installer Lock | Installer Lock is enabled, cannot save setup.", shown[0]);
             Assert.Contains("Power Supply Mode\nOff\n", shown[1]);
         }
