@@ -91,7 +91,7 @@ namespace Dashboard_Mobile
         {
             float currentStage = drawstage();
             // Maps stage to a percentage of the track: stage 20 gives 0, stage 80 gives 99 and
-            // stage 100 gives 132, which overshoots past the right circle's centre.
+            // stage 100 gives 132, which is held at 100, the right circle's centre.
             float currentPoint = currentStage * 1.65f - 33;
 
             var sphereRight = (info.Height * BigCircleWidth * scaledown) / 2;
@@ -129,7 +129,7 @@ namespace Dashboard_Mobile
             if (currentPoint < 0)
                 finalLinePoint = 0;
             else
-                finalLinePoint = (float)(canvasWidth * (currentPoint / 100f));
+                finalLinePoint = (float)(canvasWidth * (Math.Min(currentPoint, 100f) / 100f));
 
             finalLinePoint += sphereRight;
 
