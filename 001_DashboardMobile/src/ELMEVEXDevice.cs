@@ -436,12 +436,11 @@ namespace Dashboard_Mobile
 		public UInt16 SOLRODOR_FirmwareVersion {
 			get { return SOLRODOR_FirmwareVersion_Internal; }
 			set { SOLRODOR_FirmwareVersion_Internal = value;
-				  String firmwareVersion = value.ToString();
+				  String firmwareVersion = value.ToString("000");
 				  // The raw number is split into major, minor and patch by its last two digits:
-				  // 123 becomes "1.2.3" and 1234 becomes "12.3.4". The value must be at least 10.
-				  // Below that, the first Substring length is negative and Substring throws
-				  // ArgumentOutOfRangeException. Values 10 to 99 give an empty major part, so 45
-				  // becomes ".4.5".
+				  // 123 becomes "1.2.3" and 1234 becomes "12.3.4". Values below 100 are padded
+				  // with leading zeros to three digits, so 45 becomes "0.4.5" and 5 becomes
+				  // "0.0.5".
 				  String firmwareVersionFormated = firmwareVersion.Substring(0, firmwareVersion.Length - 2) + "."
 					                     			            + firmwareVersion.Substring(firmwareVersion.Length - 2, 1) + "."
 					                     			            + firmwareVersion.Substring(firmwareVersion.Length - 1);
@@ -456,10 +455,10 @@ namespace Dashboard_Mobile
 		
 		public UInt16 SOLRODOR_HardwareVersion { get { return SOLRODOR_HardwareVersion_Internal; }
 											set { SOLRODOR_HardwareVersion_Internal = value;
-											      String hardwareVersion = value.ToString();
+											      String hardwareVersion = value.ToString("000");
 											      // Same digit split as the firmware version: 205
-											      // becomes "2.0.5". A value below 10 throws for the
-											      // same reason.
+											      // becomes "2.0.5". A value below 100 is padded with
+											      // leading zeros the same way.
 											      String hardwareVersionFormated = hardwareVersion.Substring(0, hardwareVersion.Length - 2) + "."
 												                                               + hardwareVersion.Substring(hardwareVersion.Length - 2, 1) + "."
 												                                               + hardwareVersion.Substring(hardwareVersion.Length - 1);
@@ -470,10 +469,10 @@ namespace Dashboard_Mobile
 		}
 		public UInt16 SOLRODOR_AuxiliaryVersion { get { return SOLRODOR_AuxiliaryVersion_Internal; }
 											set { SOLRODOR_AuxiliaryVersion_Internal = value;
-											      String auxiliaryVersion = value.ToString();
+											      String auxiliaryVersion = value.ToString("000");
 											      // Same digit split as the firmware version: 310
-											      // becomes "3.1.0". A value below 10 throws for the
-											      // same reason.
+											      // becomes "3.1.0". A value below 100 is padded with
+											      // leading zeros the same way.
 											      String auxiliaryVersionFormated = auxiliaryVersion.Substring(0, auxiliaryVersion.Length - 2) + "."
 												                                               + auxiliaryVersion.Substring(auxiliaryVersion.Length - 2, 1) + "."
 												                                               + auxiliaryVersion.Substring(auxiliaryVersion.Length - 1);

@@ -95,6 +95,15 @@ namespace DashboardMobile.Tests
         }
 
         [Fact]
+        public void StatusShowsVersionsBelowOneHundredWithLeadingZeros()
+        {
+            // hardware version 5 and auxiliary version 0
+            string device = Variant(lines => lines.Select(l => l.StartsWith("1F002") ? "1F002 6A 00 05 00 64 00 00 00" : l).ToArray());
+            string output = Run(device, "tap Status", "wait 36 h 20", "show");
+            Rows(Phone.LastShown(output), "Firmware Version", "1.0.6", "Hardware Version", "0.0.5", "Auxiliary Version", "0.0.0");
+        }
+
+        [Fact]
         public void EditorsChangeValuesAndSavingWritesThemToTheDevice()
         {
             string output = Run(Phone.DeviceFile("ExpertModular"), ToSetup.Concat(new[] {
