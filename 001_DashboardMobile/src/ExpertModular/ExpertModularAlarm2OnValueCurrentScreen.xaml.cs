@@ -143,7 +143,7 @@ namespace Dashboard_Mobile.ExpertModular
                 // 1090.
                 ActualAlarm2OnValue = (ushort)Math.Round((double)(((NewValue * 10) - 1000) / 5 + 990));
             }
-            else if (NewValue < 600)
+            else if (NewValue <= 600)
             {
                 // A value in this band is rounded to the nearest whole amp, so 350 A gives code
                 // 1340.
