@@ -157,7 +157,7 @@ namespace DashboardMobile.Tests
                     "tap arrow_left_icon.png", "wait Advanced", "tap Alarm 1", "wait Contact" })
                 .Concat(Limits("On Value", "Alarm1OnValueBox", "6.9", "7", "70.1", "70"))
                 .Concat(new[] { "tap arrow_left_icon.png", "wait Advanced", "tap Alarm 3", "wait Contact" })
-                .Concat(Limits("On Value", "Alarm3OnValueBox", "0.9", "1", "600", "599")).ToArray());
+                .Concat(Limits("On Value", "Alarm3OnValueBox", "0.9", "1", "600.1", "600")).ToArray());
             string[] shown = Phone.Shown(output);
             Assert.Equal(6, shown.Length);
             Assert.Equal(6, output.Split("Alert: Out of Range").Length - 1);
@@ -166,7 +166,7 @@ namespace DashboardMobile.Tests
             Rows(shown[2], "On Value", "7.0V");
             Rows(shown[3], "On Value", "70.0V");
             Rows(shown[4], "On Value", "1.0A");
-            Rows(shown[5], "On Value", "599.0A");
+            Rows(shown[5], "On Value", "600.0A");
         }
 
         [Fact]

@@ -141,7 +141,7 @@ namespace Dashboard_Mobile.ExpertModular
                 // in between round to the nearest step.
                 DataValueToSet = (ushort)Math.Round((double)(((FloatSetVoltage * 10) - (10 * (100 * 1))) / 5 + (10 * (100 - 1))));
             }
-            else if (FloatSetVoltage < 600.0f)
+            else if (FloatSetVoltage <= 600.0f)
             {
                 // 1 A steps from code 1190: 250 A gives (2500 - 2000) / 10 + 1190 = 1240.
                 DataValueToSet = (ushort)Math.Round((double)(((FloatSetVoltage * 10) - (10 * (200 * 1))) / 10 + ((10 * (100 - 1)) + ((200 - 100) * 2))));
