@@ -176,15 +176,15 @@ namespace Dashboard_Mobile
         private async void DeviceList_ItemTapped(object sender, EventArgs e)
         {
             Grid TappedGrid = sender as Grid;
+            // A second tap while a connection attempt is still awaiting returns here, so only one
+            // attempt runs at a time. Every exit path below must reset this to 0, or taps stay
+            // ignored.
+            if (IsConnecting == 1) return;
             SelectedDevice = TappedGrid.BindingContext as DeviceList;
             AppQuickLinkDecoder.selectedDeviceString = SelectedDevice.BluetoothName;
 
             int Timeout = 0, TimeoutOccured = 0;
 
-            // A second tap while a connection attempt is still awaiting returns here, so only one
-            // attempt runs at a time. Every exit path below must reset this to 0, or taps stay
-            // ignored.
-            if (IsConnecting == 1) return;
             IsConnecting = 1;
                         
             MainPageWaitWheel.IsEnabled = true;
@@ -272,9 +272,6 @@ namespace Dashboard_Mobile
                 case 1: // device is trying to connect
                     if (await DisplayAlert("Device is trying to connect\n\rStop connecting?", null, "Stop", "Keep Trying"))
                     {
-                        // A non-zero SOLRODOR_DeviceID makes the wait loop below end at once, so a
-                        // stopped attempt does not wait out the timeout.
-                        AppQuickLinkDecoder.UsedDevice.SOLRODOR_DeviceID = 1;
                         DependencyService.Get<IBluetoothInterface>().DisconnectBluetooth();
                         AppQuickLinkDecoder.ResetDecoder();
                         SelectedDevice.ConnectColor = (Color)Application.Current.Resources["PrimaryLightColor"];
@@ -282,6 +279,8 @@ namespace Dashboard_Mobile
                         MainPageWaitWheel.IsEnabled = false;
                         MainPageWaitWheel.IsRunning = false;
                         DeviceAddPageButton.IsEnabled = true;
+                        IsConnecting = 0;
+                        return;
                     }
                     break;
 

@@ -30,6 +30,19 @@ namespace DashboardMobile.Tests
         }
 
         [Fact]
+        public void ATapOnAnotherDeviceWhileConnectingLeavesTheRenameWithTheConnectedOne()
+        {
+            string output = phone.Run(SoltatecSettingsTests.Chargers, new[] { Phone.DeviceFile("SoltatecDC") }, new[]
+            {
+                "tap Van charger", "tap I understand", "tap Boat charger", "wait Operating Mode 30", "tap settings_icon.png", "wait About This App",
+                "tap Device Name", "wait DeviceNameBox", "type DeviceNameBox Camper DC", "wait Confirm Change", "tap Change",
+                "wait About This App 20", "tap arrow_left_icon.png", "tap arrow_left_icon.png", "wait Device List", "show",
+            });
+            Assert.Contains("| Battery Charger | Camper DC | Via QuickLink DC", Phone.LastShown(output));
+            Assert.Contains("| Battery Charger | Boat charger | Via QuickLink S2", Phone.LastShown(output));
+        }
+
+        [Fact]
         public void AboutShowsTheVersionItsDocumentsAndOpensTheWebsite()
         {
             string manifest = Path.Combine(Phone.Root, "002_DashboardMobileDroid", "Properties", "AndroidManifest.xml");
