@@ -88,12 +88,15 @@ namespace Dashboard_Mobile
         /// </summary>
         public void ReceivedDataBytes(byte[] ReceivedBytes)
         {
-            for(int count = 0; count < ReceivedBytes.Length; count+=1)
+            lock (this.ReceivedBuffer)
             {
-                this.ReceivedBuffer.Add(ReceivedBytes[count]);
+                for(int count = 0; count < ReceivedBytes.Length; count+=1)
+                {
+                    this.ReceivedBuffer.Add(ReceivedBytes[count]);
 
-                if(ReceivedBytes[count] == 0x99)
-                    this.AmountOfMessages += 1;
+                    if(ReceivedBytes[count] == 0x99)
+                        this.AmountOfMessages += 1;
+                }
             }
 
             // The first bytes received mark the device as connected and release the wait in
@@ -127,12 +130,15 @@ namespace Dashboard_Mobile
                 //convert data from buffer to messages
                 if (this.AmountOfMessages > 0)
                 {
-                    // If the buffer runs out before an end byte, an empty message with PGN 0 comes
-                    // back and is dropped on the next line.
-                    this.ReceivedMessage = quicklinkCIReadMessage();
-                    if (ReceivedMessage.PGN != 0)
-                        this.ReceivedMessageList.Add(ReceivedMessage);
-                    this.AmountOfMessages -= 1;
+                    lock (this.ReceivedBuffer)
+                    {
+                        // If the buffer runs out before an end byte, an empty message with PGN 0 comes
+                        // back and is dropped on the next line.
+                        this.ReceivedMessage = quicklinkCIReadMessage();
+                        if (ReceivedMessage.PGN != 0)
+                            this.ReceivedMessageList.Add(ReceivedMessage);
+                        this.AmountOfMessages -= 1;
+                    }
                 }
 
                 //process any messages received
@@ -582,6 +588,8 @@ namespace Dashboard_Mobile
                     default:
                         break;
                 }
+                // Gives the calling thread a turn between passes.
+                await Task.Delay(1);
             }
         }
 
@@ -688,12 +696,18 @@ namespace Dashboard_Mobile
                             break;
                         case 0x1F012: //DM_Historic2 / 'Sticky' Error Warning Message
                             int SingleMatch = 0;
+                            int ErrorCount = 0;
+                            foreach (SOLRODORAlarm a in this.HomeScreenAlarmList.Items)
+                            {
+                                if (a.BankNumber == 0)
+                                    ErrorCount += 1;
+                            }
                             // Byte 0 is the number of active errors, and bytes 1.. are their
                             // codes. The list is updated only when that count differs from the
-                            // list's count.
-                            if(this.HomeScreenAlarmList.Items.Count != ReceivedMessage.Data[0])
+                            // number of error (bank 0) alarms in the list.
+                            if(ErrorCount != ReceivedMessage.Data[0])
                             {
-                                if(this.HomeScreenAlarmList.Items.Count < ReceivedMessage.Data[0])
+                                if(ErrorCount < ReceivedMessage.Data[0])
                                 {
                                     // Adds each listed code that is not already present. Index is
                                     // bounded by both the count and the real data length.
@@ -764,7 +778,7 @@ namespace Dashboard_Mobile
                                         }
                                     }
                                 }
-                                else if(this.HomeScreenAlarmList.Items.Count > ReceivedMessage.Data[0])
+                                else if(ErrorCount > ReceivedMessage.Data[0])
                                 {
                                     // Alarms whose code is no longer in the list are collected
                                     // first and removed afterwards, so the list is not changed
@@ -781,7 +795,7 @@ namespace Dashboard_Mobile
                                                 break;
                                             }
                                         }
-                                        if(SingleMatch == 0)
+                                        if(SingleMatch == 0 && x.BankNumber == 0)
                                         {
                                             Removed.Add(x.SOLRODORValue);
                                         }

@@ -169,5 +169,19 @@ namespace DashboardMobile.Tests
             Assert.Contains(Red, After(output, "colors"));
             Assert.Equal(new[] { "Notification: Error Occured: Low Battery Voltage Error" }, Notifications(output));
         }
+
+        [Fact]
+        public void AnErrorAndABankAlarmStayListedTogetherAndNotifyOnceEach()
+        {
+            // The error list holds one error all along; bank 1 reports low voltage from 6 s on.
+            string[] devices = { Variant("ExpertModular", "em", "1F012 01 0B FF FF FF FF FF FF", "after 6 1F018 01 00 00 05 0C 10 7A 82") };
+            string output = phone.Run(Saved, devices, "tap House bank", "tap I understand", "wait 12.80 V 30",
+                "wait alarm_icon.png 10", Pause(10), "tap alarm_icon.png", "wait Low Battery Voltage 5", "show");
+
+            Assert.Contains("House: Low Battery Voltage\n", Phone.LastShown(output));
+            Assert.Contains("Low Battery Voltage Error\n", Phone.LastShown(output));
+            Assert.Equal(new[] { "Notification: Alarm Triggered: House: Low Battery Voltage", "Notification: Error Occured: Low Battery Voltage Error" },
+                Notifications(output).OrderBy(n => n));
+        }
     }
 }
