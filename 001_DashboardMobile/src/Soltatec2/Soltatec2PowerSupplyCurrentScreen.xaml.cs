@@ -51,9 +51,9 @@ namespace Dashboard_Mobile.Soltatec2
                     break;
             }
 
-            // The loop always builds four rows, so every model case must supply exactly four
-            // labels; for an unlisted device dataText stays empty and dataText[0] throws.
-            for (short i = 0; i < 4; i++)
+            // The loop builds one row per label; for an unlisted device dataText stays empty
+            // and no rows are built.
+            for (short i = 0; i < dataText.Length; i++)
             {
                 // The stored setting is the row position: a value of 2 on an NCx12400 checks
                 // "40A". If it matches no position, no row is checked and the list scrolls to the
@@ -73,7 +73,8 @@ namespace Dashboard_Mobile.Soltatec2
             }
 
             listView.ItemsSource = dataRange.Items;
-            listView.ScrollTo(dataRange.Items.ElementAt(index), ScrollToPosition.Center, false);
+            if (dataRange.Items.Any())
+                listView.ScrollTo(dataRange.Items.ElementAt(index), ScrollToPosition.Center, false);
         }
 
         void ReturnToPage(System.Object sender, EventArgs e)
