@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -65,6 +66,17 @@ namespace Dashboard_Mobile.SoltatecDC
                 Bank1OutputFrame.IsVisible = false;
                 Bank2OutputFrame.IsVisible = false;
                 Bank3OutputFrame.IsVisible = true;
+            }
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            // Detaches from the shared decoder list once the page has left the navigation stack.
+            if (!Navigation.NavigationStack.Contains(this))
+            {
+                HomeScreenDecoder.HomeScreenAlarmList.OnAlarmAddedToList -= HomeScreenAlarmList_OnAlarmAddedToList;
+                HomeScreenDecoder.HomeScreenAlarmList.OnAlarmRemovedFromList -= HomeScreenAlarmList_OnAlarmRemovedFromList;
             }
         }
 
