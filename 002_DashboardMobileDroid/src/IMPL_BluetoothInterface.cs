@@ -60,7 +60,7 @@ namespace Dashboard_Mobile.Droid
 
 
         /// <summary>
-        /// Returns 0 when the scan started, 1 when there is no adapter, and 2 when permission is
+        /// Returns 0 when the scan started, 1 when there is no adapter or it cannot be turned on, and 2 when permission is
         /// still denied after about 10 s or a scan is already running.
         /// </summary>
         public async Task<uint> StartScanAndSetupCallback(DeviceAdd_Page origin)
@@ -76,7 +76,10 @@ namespace Dashboard_Mobile.Droid
             }
             if (!BtAdapter.IsEnabled)
             {
-                BtAdapter.Enable();
+                if (!BtAdapter.Enable())
+                {
+                    return 1;
+                }
                 // Enable() is asynchronous, so this polls until the adapter reports that it is on.
                 while (!BtAdapter.IsEnabled)
                 {
@@ -89,14 +92,6 @@ namespace Dashboard_Mobile.Droid
             locationManager = (LocationManager)global::Android.App.Application.Context.GetSystemService(Context.LocationService);
 
             
-            ContinueScanner = BtAdapter.BluetoothLeScanner;
-            ContinueCallbacks = new BluetoothCallbacks();
-            // A new callback object gets the handlers on every call. The running scan keeps the
-            // one it was started with, so StopScanForDevices must use ContinueCallbacks from that
-            // start.
-            ContinueCallbacks.OnSingleResultFound += ContinueCallbacks_OnSingleResultFound;
-            ContinueCallbacks.OnBatchResultfound += ContinueCallbacks_OnBatchResultfound;
-            ContinueCallbacks.OnErrorScanning += ContinueCallbacks_OnErrorScanning;
             if (ScanIsRunning == 0)
             {
                 // Ask for permission
@@ -113,6 +108,13 @@ namespace Dashboard_Mobile.Droid
                     }
                 }
 
+                ContinueScanner = BtAdapter.BluetoothLeScanner;
+                ContinueCallbacks = new BluetoothCallbacks();
+                // A new callback object gets the handlers only when a scan starts. The running scan
+                // keeps it, so StopScanForDevices uses ContinueCallbacks from that start.
+                ContinueCallbacks.OnSingleResultFound += ContinueCallbacks_OnSingleResultFound;
+                ContinueCallbacks.OnBatchResultfound += ContinueCallbacks_OnBatchResultfound;
+                ContinueCallbacks.OnErrorScanning += ContinueCallbacks_OnErrorScanning;
                 ContinueScanner.StartScan(ContinueCallbacks);
                 ScanIsRunning = 1;
                 // UpdateList runs every second and keeps running while ScanIsRunning is 1.
@@ -315,9 +317,14 @@ namespace Dashboard_Mobile.Droid
             gattCallback.OnCharacteristicWriteOccured += GattCallback_OnCharacteristicWriteOccured;
             gattCallback.OnMtuChangedOccured += GattCallback_OnMtuChangedOccured;
 
+            // An earlier client is closed, so only one connection stays registered.
+            if (BtGatt != null)
+            {
+                BtGatt.Close();
+            }
             // autoConnect is true, so the connection may be made whenever the device shows up. The
             // setup continues in the GATT callbacks.
-            BtDevice.ConnectGatt(global::Android.App.Application.Context, true, gattCallback);
+            BtGatt = BtDevice.ConnectGatt(global::Android.App.Application.Context, true, gattCallback);
             return 0;
         }
 
@@ -329,7 +336,7 @@ namespace Dashboard_Mobile.Droid
             }
             else
             {
-                MtuStatus = 0;
+                MtuStatus = 2;
             }
         }
 
@@ -341,7 +348,7 @@ namespace Dashboard_Mobile.Droid
             }
             else
             {
-                WriteStatus = 0;
+                WriteStatus = 2;
             }
         }
 
@@ -429,6 +436,10 @@ namespace Dashboard_Mobile.Droid
                 {
                     await Task.Delay(1);
                 }
+                if (WriteStatus != 1)
+                {
+                    return;
+                }
 
 
                 i++;
@@ -490,6 +501,7 @@ namespace Dashboard_Mobile.Droid
             if (BtGatt != null)
             {
                 BtGatt.Disconnect();
+                BtGatt.Close();
                 BtGatt.Dispose();
                 BtGatt = null;
             }
@@ -512,7 +524,10 @@ namespace Dashboard_Mobile.Droid
             }
             if (!BtAdapter.IsEnabled)
             {
-                BtAdapter.Enable();
+                if (!BtAdapter.Enable())
+                {
+                    return 1;
+                }
                 while (!BtAdapter.IsEnabled)
                 {
                     await Task.Delay(100);
@@ -602,7 +617,7 @@ namespace Dashboard_Mobile.Droid
             gattCallback.OnMtuChangedOccured += GattCallback_OnMtuChangedOccured;
 
 
-            BtDevice.ConnectGatt(global::Android.App.Application.Context, true, gattCallback);
+            BtGatt = BtDevice.ConnectGatt(global::Android.App.Application.Context, true, gattCallback);
             return 0;
         }
 
@@ -659,7 +674,7 @@ namespace Dashboard_Mobile.Droid
                     if (ListOfCharacteristics.ElementAt(i).Uuid.ToString() == CorrectUUID.ToString())
                     {
                         CharacteristicToUse = ListOfCharacteristics.ElementAt(i);
-                        // BtGatt and BtCharacteristic are set only when the characteristic is
+                        // BtCharacteristic is set only when the characteristic is
                         // found. SendDataViaBluetooth does nothing until then.
                         BtGatt = GattDevice;
                         BtCharacteristic = CharacteristicToUse;
@@ -685,10 +700,12 @@ namespace Dashboard_Mobile.Droid
                     MtuStatus = 0;
                     // The MTU exchange has to finish before the descriptor write, since only one
                     // GATT operation can be pending at a time.
-                    GattDevice.RequestMtu(23);
-                    while (MtuStatus == 0)
+                    if (GattDevice.RequestMtu(23))
                     {
-                        await Task.Delay(50);
+                        while (MtuStatus == 0)
+                        {
+                            await Task.Delay(50);
+                        }
                     }
 
                     GattDevice.WriteDescriptor(descriptor);

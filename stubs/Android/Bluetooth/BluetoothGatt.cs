@@ -119,6 +119,7 @@ namespace Android.Bluetooth
         private readonly object Sync = new object();
         private bool Connected;
         private bool Pending;
+        private bool Closed;
         private BluetoothGattService Service;
         private readonly HashSet<BluetoothGattCharacteristic> NotifyLocally = new HashSet<BluetoothGattCharacteristic>();
 
@@ -258,6 +259,13 @@ namespace Android.Bluetooth
             Later(20, () => Callback.OnConnectionStateChange(this, GattStatus.Success, ProfileState.Disconnected));
         }
 
+        /// <summary>Unregisters the client, as Android's close does: the link ends and no callback follows.</summary>
+        public void Close()
+        {
+            Disconnect();
+            Closed = true;
+        }
+
         /// <summary>
         /// Releases the managed peer only, as Mono.Android's Dispose does; the link ends with Disconnect.
         /// </summary>
@@ -306,12 +314,15 @@ namespace Android.Bluetooth
             }
         }
 
-        private static void Later(int milliseconds, Action action)
+        private void Later(int milliseconds, Action action)
         {
             Task.Run(async () =>
             {
                 await Task.Delay(milliseconds);
-                action();
+                if (!Closed)
+                {
+                    action();
+                }
             });
         }
     }
