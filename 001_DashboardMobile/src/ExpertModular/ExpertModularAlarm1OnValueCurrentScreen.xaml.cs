@@ -149,14 +149,14 @@ namespace Dashboard_Mobile.ExpertModular
                 // gives 1091, which reads back as 150.5 A.
                 DataBuffer = (UInt16)Math.Round((DataBufferFloatValue * 10 - 1000) / 5 + 990);
             }
-            else if (DataBufferFloatValue < 600)
+            else if (DataBufferFloatValue <= 600)
             {
                 // This inverts the 1 A band, so 350 A gives 1340.
                 DataBuffer = (UInt16)Math.Round((DataBufferFloatValue * 10 - 2000) / 10 + 1190);
             }
             else
             {
-                // Values from 600 up take this branch and are not stored.
+                // Values above 600 take this branch and are not stored.
                 if (await DisplayAlert("Out of Range", null, "Change value", "Cancel"))
                 {
                     Alarm1OnValueBox.Focus();

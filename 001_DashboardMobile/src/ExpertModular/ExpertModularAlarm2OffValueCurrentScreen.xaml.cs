@@ -143,7 +143,7 @@ namespace Dashboard_Mobile.ExpertModular
                 // 1090 and reads back as 150 A.
                 Value = (ushort)Math.Round(((ValueFloat * 10) - 1000) / 5 + 990);
             }
-            else if (ValueFloat < 600)//200-600A
+            else if (ValueFloat <= 600)//200-600A
             {
                 // For example, 350 A gives 350 - 200 + 1190 = 1340.
                 Value = (ushort)Math.Round((((ValueFloat * 10) - 2000) / 10) + 1190);

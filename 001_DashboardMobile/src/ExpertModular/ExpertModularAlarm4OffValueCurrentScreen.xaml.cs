@@ -126,7 +126,7 @@ namespace Dashboard_Mobile.ExpertModular
             else if (tempSetPointValue < 200)
                 tempSetPointBuffer = (UInt16)Math.Round((tempSetPointValue * 10.0f - 1000.0f) / 5.0f + 990.0f);
 
-            else if (tempSetPointValue < 600)
+            else if (tempSetPointValue <= 600)
                 tempSetPointBuffer = (UInt16)Math.Round((tempSetPointValue * 10.0f - 2000.0f) / 10.0f + 1190.0f);
 
             else

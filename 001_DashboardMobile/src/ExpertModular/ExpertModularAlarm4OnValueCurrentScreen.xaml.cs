@@ -147,7 +147,7 @@ namespace Dashboard_Mobile.ExpertModular
                 // 1000) / 5 + 990 = 1090.6, stored as 1091.
                 ConvertedValue = (ushort)Math.Round(((enteredValue * 10) - 1000) / 5 + 990);
             }
-            else if (enteredValue < 600)
+            else if (enteredValue <= 600)
             {
                 // Inverse of the 1 A band: 250 A gives (2500 - 2000) / 10 + 1190 = 1240.
                 ConvertedValue = (ushort)Math.Round(((enteredValue * 10) - 2000) / 10 + 1190);
