@@ -62,6 +62,17 @@ namespace Dashboard_Mobile.ExpertModular
             HomeScreenDecoder.HomeScreenAlarmList.OnAlarmRemovedFromList += HomeScreenAlarmList_OnAlarmRemovedFromList;
         }
 
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            // Detaches from the shared decoder list once the page has left the navigation stack.
+            if (!Navigation.NavigationStack.Contains(this))
+            {
+                HomeScreenDecoder.HomeScreenAlarmList.OnAlarmAddedToList -= HomeScreenAlarmList_OnAlarmAddedToList;
+                HomeScreenDecoder.HomeScreenAlarmList.OnAlarmRemovedFromList -= HomeScreenAlarmList_OnAlarmRemovedFromList;
+            }
+        }
+
 
 
         #endregion

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -46,6 +47,17 @@ namespace Dashboard_Mobile.Soltatec2
             // exists.
             HomeScreenDecoder.HomeScreenAlarmList.OnAlarmAddedToList += HomeScreenAlarmList_OnAlarmAddedToList;
             HomeScreenDecoder.HomeScreenAlarmList.OnAlarmRemovedFromList += HomeScreenAlarmList_OnAlarmRemovedFromList;
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            // Detaches from the shared decoder list once the page has left the navigation stack.
+            if (!Navigation.NavigationStack.Contains(this))
+            {
+                HomeScreenDecoder.HomeScreenAlarmList.OnAlarmAddedToList -= HomeScreenAlarmList_OnAlarmAddedToList;
+                HomeScreenDecoder.HomeScreenAlarmList.OnAlarmRemovedFromList -= HomeScreenAlarmList_OnAlarmRemovedFromList;
+            }
         }
 
         private void HomeScreenAlarmList_OnAlarmAddedToList(SOLRODORAlarm obj)
