@@ -20,7 +20,7 @@ namespace Dashboard_Mobile.Soltatec2
       HomeScreenDecoder = UsedDecoder;
       short SelectedSetup = 0;
       // Stays empty when the device ID or the max charge current matches no case below, and the
-      // loop then throws on TempStringArray[0].
+      // loop then builds no rows.
       string[] TempStringArray = new string[0];
       bool Visible;
 
@@ -100,7 +100,7 @@ namespace Dashboard_Mobile.Soltatec2
       }
       // Exactly three choices per bank; the loop index doubles as the stored exit-current code
       // 0..2, so the order of each array matters.
-      for (short IterateInput = 0; IterateInput < 3; IterateInput++)
+      for (short IterateInput = 0; IterateInput < TempStringArray.Length; IterateInput++)
       {
         // If the stored exit current is outside 0..2, no row is ticked and SelectedSetup stays 0,
         // so the list scrolls to the first item.
@@ -119,7 +119,8 @@ namespace Dashboard_Mobile.Soltatec2
       this.listView.ItemsSource = dataRange.Items;
       // Centres the ticked value without animation; this runs after ItemsSource is set so the item
       // exists in the list.
-      listView.ScrollTo(dataRange.Items.ElementAt(SelectedSetup), ScrollToPosition.Center, false);
+      if (dataRange.Items.Any())
+        listView.ScrollTo(dataRange.Items.ElementAt(SelectedSetup), ScrollToPosition.Center, false);
     }
 
     private void ReturnToPage(object sender, EventArgs e)
