@@ -6,9 +6,10 @@ using Xunit;
 namespace DashboardMobile.Tests
 {
     /// <summary>
-    /// The plain slips of shared/GAPS.md §7, each as the user meets it on the phone.
+    /// Setup pages as the user meets them on the phone: alarm type thresholds, a kept off value, the filter
+    /// row, an unanswered write announce and a page title.
     /// </summary>
-    public class SlipTests : IDisposable
+    public class SetupPageTests : IDisposable
     {
         const string SavedDevices = @"<?xml version=""1.0"" encoding=""utf-8""?>
 <ListOfDevices>
