@@ -45,7 +45,7 @@ namespace DashboardMobile.Tests
         [Fact]
         public void AboutShowsTheVersionItsDocumentsAndOpensTheWebsite()
         {
-            string manifest = Path.Combine(Phone.Root, "002_DashboardMobileDroid", "Properties", "AndroidManifest.xml");
+            string manifest = Path.Combine(Phone.Root, "DashboardMobileDroid", "Properties", "AndroidManifest.xml");
             string version = XDocument.Load(manifest).Root.Attribute(XName.Get("versionName", "http://schemas.android.com/apk/res/android")).Value;
             string output = phone.Run(SoltatecSettingsTests.Chargers, new[] { Phone.DeviceFile("Soltatec2") },
                 SoltatecSettingsTests.OpenSettings("Boat charger").Concat(new[]

@@ -11,7 +11,7 @@ using Xunit;
 namespace DashboardMobile.Tests
 {
     /// <summary>
-    /// The frame rules of what the dongle sends (shared/protocol.md §1.3), read by the app's own decoder
+    /// The frame rules of what the dongle sends, read by the app's own decoder
     /// loop: the notifications go in through ReceivedDataBytes as the Bluetooth side hands them over.
     /// </summary>
     public class DecoderFrameTests

@@ -16,7 +16,7 @@ namespace Android.Bluetooth
     ///   pin HHHH          the PIN as typed on the lock screen (four digits, read as hex like the app does)
     ///   announce ANSWER   how the device answers the function dump write announce (0xD500, 0x1FFE0):
     ///                     ack (the default), nak (a negative acknowledge) or silent (no answer)
-    ///   PGN XX XX ...     a PGN in hex as shared/protocol.md writes it (EE00, 1F018), then its data bytes in hex:
+    ///   PGN XX XX ...     a PGN in hex (EE00, 1F018), then its data bytes in hex:
     ///     EE00                the NAME, sent when the app requests it (0xEA00)
     ///     1FFEA, 1FFE6, 1FFE2 the status, history and function dump; lines of the same dump append in
     ///                         order; a dump goes out in 64-byte blocks (the last one filled with 00)

@@ -1,4 +1,4 @@
-// Stands in for a QuickLink dongle and the device behind it (shared/protocol.md §1 and §6): it reads the
+// Stands in for a QuickLink dongle and the device behind it: it reads the
 // app's frames, answers each from the device file and from what the app wrote, and broadcasts its status
 // table about once a second while the app listens. It holds no values of its own.
 using System;
@@ -274,7 +274,7 @@ namespace Android.Bluetooth
         /// <summary>
         /// The lock state is bits 7-6 of byte 3 of 0x1F00E (01 locked, 00 unlocked). Locking sets the PIN;
         /// unlocking needs it. The app sends the PIN as four bytes: a = ~pin + 0x79B9, b = pin + 0x9E37,
-        /// then P1 ^= P0, P2 ^= P1, P3 ^= P2, P0 ^= P3 (shared/protocol.md §5.2); b comes back as
+        /// then P1 ^= P0, P2 ^= P1, P3 ^= P2, P0 ^= P3; b comes back as
         /// (P3 ^ P2) &lt;&lt; 8 | (P2 ^ P1).
         /// </summary>
         private void LockOrUnlock(byte source, uint pgn, byte[] data)
