@@ -414,8 +414,7 @@ namespace Dashboard_Mobile.Droid
 
         /// <summary>
         /// Full 20-byte chunks are sent one at a time, and each waits for its write callback before
-        /// the next is sent. With 45 bytes, two chunks of 20 go out, then a tail of 5. Last of all
-        /// the whole buffer is written again.
+        /// the next is sent. With 45 bytes, two chunks of 20 go out, then a tail of 5.
         /// </summary>
         private async void SendMultipleBluetoothPackets(byte[] ToSendData)
         {
@@ -450,8 +449,6 @@ namespace Dashboard_Mobile.Droid
                 BtCharacteristic.SetValue(SmallMessage);
                 BtGatt.WriteCharacteristic(BtCharacteristic);
             }
-            BtCharacteristic.SetValue(ToSendData);
-            BtGatt.WriteCharacteristic(BtCharacteristic);
         }
 
         public void DisconnectBluetooth()

@@ -31,7 +31,6 @@ namespace Android.Bluetooth
         private int Pin;
         private byte[] StagedFunctionDump;
         private readonly List<byte> Incoming = new List<byte>();
-        private byte[] LastFrame;
         private BluetoothGatt Talker;
         private BluetoothGattCharacteristic TalkOn;
         private Timer Broadcast;
@@ -67,7 +66,6 @@ namespace Android.Bluetooth
                 Talker = gatt;
                 TalkOn = characteristic;
                 Incoming.Clear();
-                LastFrame = null;
                 FirstListened = FirstListened ?? DateTime.Now;
                 Broadcast?.Dispose();
                 Broadcast = new Timer(_ =>
@@ -97,18 +95,13 @@ namespace Android.Bluetooth
         }
 
         /// <summary>
-        /// One write from the app. Frames may span writes. The app writes a frame longer than 20 bytes
-        /// in 20-byte pieces and then once more whole; that whole copy, equal to the frame just
-        /// assembled, is not a new frame.
+        /// One write from the app. Frames may span writes: the app writes a frame longer than 20 bytes
+        /// in 20-byte pieces.
         /// </summary>
         internal void Receive(byte[] value)
         {
             lock (Sync)
             {
-                if (value.Length > Payload && LastFrame != null && value.SequenceEqual(LastFrame))
-                {
-                    return;
-                }
                 foreach (byte b in value)
                 {
                     if (b == 0xAA)
@@ -121,9 +114,9 @@ namespace Android.Bluetooth
                         Incoming.Add(b);
                         if (b == 0x99)
                         {
-                            LastFrame = Incoming.ToArray();
+                            byte[] frame = Incoming.ToArray();
                             Incoming.Clear();
-                            ReadFrame(LastFrame);
+                            ReadFrame(frame);
                         }
                     }
                 }
