@@ -27,13 +27,14 @@ namespace Dashboard_Mobile.Droid
             {
                 CultureInfo currentculture = CultureInfo.CurrentCulture; //getting current culture of device
                 string DecimalSeprator = currentculture.NumberFormat.NumberDecimalSeparator; //getting devices number seprator for decimal numbers
-                // Only digits and the device culture's decimal separator can be typed. The minus
-                // sign and grouping characters are rejected.
+                // Digits and the device culture's decimal separator; no minus sign or grouping
+                // characters.
                 string allowedchars = "0123456789" + DecimalSeprator; //adding sepratosr to allowed characters
 
                 Control.KeyListener = DigitsKeyListener.GetInstance(allowedchars);
-                // Asks for the numeric keyboard with a decimal key. The KeyListener above is what
-                // actually limits the characters.
+                // Asks for the numeric keyboard with a decimal key. Android then replaces the
+                // KeyListener above with its own digits listener for that keyboard, and
+                // CustomEntryBox swaps a "." or "," for the culture separator.
                 Control.InputType = InputTypes.ClassNumber | InputTypes.NumberFlagDecimal;
             }
         }

@@ -74,8 +74,8 @@ namespace Dashboard_Mobile.Soltatec2
                 HomeScreenDecoder.StartOperatingModeChange((byte)(SelectedValue.FunctionValue));
 
                 // OperatingModeChangeCompleted is set to 0 before starting, so this loop polls
-                // every 100 ms until the device writes a result; there is no timeout, so the page
-                // stays disabled if no answer ever arrives.
+                // every 100 ms until the decoder writes a result; it writes 3 if the device has not
+                // answered in about 2 s.
                 while (HomeScreenDecoder.UsedDevice.OperatingModeChangeCompleted == 0)
                 {
                     await Task.Delay(100);

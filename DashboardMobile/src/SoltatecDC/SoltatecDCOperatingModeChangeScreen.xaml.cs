@@ -80,9 +80,8 @@ namespace Dashboard_Mobile.SoltatecDC
                 // an earlier change.
                 HomeScreenDecoder.UsedDevice.OperatingModeChangeCompleted = 0;
                 HomeScreenDecoder.StartOperatingModeChange((byte)SelectedValue.FunctionValue);
-                // Polls every 100 ms on the UI thread without blocking it; the loop ends only when
-                // the completion flag leaves 0, so it waits indefinitely if the device never
-                // reports.
+                // Polls every 100 ms on the UI thread without blocking it until the completion flag
+                // leaves 0; the decoder sets 3 if the device has not answered in about 2 s.
                 while (HomeScreenDecoder.UsedDevice.OperatingModeChangeCompleted == 0)
                 {
                     await System.Threading.Tasks.Task.Delay(100);
